@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// Stretches along local Z so the object spans to the target; a mesh one unit long would need
+/// distance*10 only if it is 0.1 long.
+/// </summary>
+public class LineLink : MonoBehaviour
+{
+    public GameObject targetObject;
+
+    Vector3 direction;
+    float distance;
+    void Start()
+    {
+        direction = targetObject.transform.position - transform.position;
+        distance = direction.magnitude;
+        transform.rotation = Quaternion.LookRotation(direction);
+    }
+
+    void LateUpdate()
+    {
+        direction = targetObject.transform.position - transform.position;
+        distance = direction.magnitude;
+        // LookRotation with a zero vector logs a warning when the two positions coincide.
+        transform.rotation = Quaternion.LookRotation(direction);
+
+        transform.localScale = new Vector3(1f, 1f, distance*10f);
+    }
+}

@@ -1,0 +1,144 @@
+using UnityEngine;
+
+/// <summary>
+/// Scans with a trigger volume, collects up to 10 enemies, then fires one homing missile per
+/// target.
+/// </summary>
+public class MissileBControl : MonoBehaviour {
+	GameObject gameManager;
+	float _tick;
+	public float missileTick = 0.2f;
+	public GameObject missilePrefab;
+	public Transform createPoint, createPoint2;
+	/// <summary>
+	/// Marker j follows target j, so both arrays must have the same length of 10.
+	/// </summary>
+	public GameObject[] _markArr = new GameObject[10];
+	private GameObject[] _targetArr = new GameObject[10];
+	public UILabel labelMessage;
+	string fireOn;
+	float breakTime = 3f,
+	scanTime, offTime;
+	readonly string scanClip = "scan_ani";
+
+	bool targetON;
+	int j;
+
+	void Start () {
+		_tick = missileTick;
+		gameManager = GameObject.FindGameObjectWithTag("GameController");
+		gameObject.transform.FindChild("Scan/Laser_scan").transform.animation[scanClip].wrapMode = WrapMode.Once;
+		gameObject.SetActive(false);
+	}
+	void Update () {
+		if (fireOn != null){
+			switch (fireOn){
+			case "SCAN":
+				labelMessage.text = "SCANNING..";
+				if (scanTime < Time.timeSinceLevelLoad){
+					gameObject.transform.FindChild("Scan/Laser_scan").animation.Stop();
+					gameObject.transform.FindChild("Scan/Laser_scan").gameObject.SetActive(false);
+					offTime = Time.timeSinceLevelLoad + 1f;
+					labelMessage.text = "LOCK ON  " + j;
+					if (!targetON){
+						fireOn = "NOTARGET";
+					}
+					else{
+						// j counted one past the last target; stepping back makes it index the
+						// last one, and firing walks down to 0.
+						j--;
+						fireOn = "TARGETING";
+					}
+				}
+				break;
+			case "TARGETING":
+				if (j >= 0){
+					// A burst longer than 3 seconds is cut short by a reset.
+					if ((breakTime -= Time.deltaTime) < 0f){
+						fireOn = "RESET";
+					}
+					if ((_tick -= Time.deltaTime) < 0f){
+						if (_targetArr[j] != null){
+							_markArr[j].SetActive(true);
+							_markArr[j].SendMessage("GetTargetTransform", _targetArr[j].transform);
+
+							// Each missile leaves from one of two launch points chosen at random.
+							if (Random.Range (0, 2) == 1){
+								GameObject gm = Instantiate(missilePrefab, createPoint.position + new Vector3(Random.Range (-0.2f, 0.2f), 0, 0), createPoint.rotation) as GameObject;
+								gm.SendMessage("TargetEnemy", _targetArr[j]);
+							}
+							else{
+								GameObject gm = Instantiate(missilePrefab, createPoint2.position + new Vector3(Random.Range (-0.2f, 0.2f), 0, 0), createPoint2.rotation) as GameObject;
+								gm.SendMessage("TargetEnemy", _targetArr[j]);
+							}
+						}
+						j--;
+						_tick = missileTick;
+					}
+				}
+				else if (offTime < Time.timeSinceLevelLoad){
+					labelMessage.text = " - ";
+					fireOn = "RESET";
+				}
+				break;
+			case "NOTARGET":
+				labelMessage.text = "OUT OF RANGE";
+				if (offTime < Time.timeSinceLevelLoad){
+					labelMessage.text = string.Empty;
+					fireOn = "RESET";
+				}
+				break;
+			case "RESET":
+				_tick = missileTick;
+				labelMessage.text = " - ";
+				// Clearing targets and j lets the next scan start filling the array from index 0.
+				for (int i = 0; i < 10; i++){
+					if (_targetArr[i] != null){
+						_targetArr[i] = null;
+					}
+				}
+				targetON = false;
+				j = 0;
+				fireOn = null;
+				// The object is disabled between shots; FireMissile enables it again.
+				gameObject.SetActive(false);
+				breakTime = 3f;
+				break;
+			default:
+				fireOn = "SCAN";
+				break;
+			}
+		}
+	}
+
+	void AddCollider(){
+		// Capsule reaches far ahead of the launcher to act as the scan range.
+		gameObject.AddComponent<CapsuleCollider>().center = new Vector3(0,3.0f,65f);
+		gameObject.GetComponent<CapsuleCollider>().radius = 40f;
+		gameObject.GetComponent<CapsuleCollider>().height = 120f;
+		gameObject.GetComponent<CapsuleCollider>().isTrigger = true;
+	}
+
+	public void FireMissile(){
+		// Firing needs stock; each shot uses one through the game manager.
+		if (ProjectDataControl.weaponC > 0){
+			gameObject.SetActive(true);
+			scanTime = Time.timeSinceLevelLoad + 0.5f;
+			fireOn = "SCAN";
+			gameObject.transform.FindChild("Scan/Laser_scan").gameObject.SetActive(true);
+			gameObject.transform.FindChild("Scan/Laser_scan").animation.Play(scanClip);
+			gameManager.SendMessage("subtractQuantity", "gMissile");
+			if (!gameObject.GetComponent<CapsuleCollider>()){
+				AddCollider();
+			}
+		}
+	}
+	void OnTriggerEnter(Collider Coll){
+		// Targets are only collected during the scan phase, and never more than 10.
+		if (j < 10 && fireOn == "SCAN" && Coll.CompareTag("Enemy")){
+			targetON = true;
+			_targetArr[j] = Coll.gameObject;
+			j++;
+		}
+	}
+}
