@@ -58,6 +58,7 @@ public static class ProjectDataControl
 	
 	public static int		unityAdsResult = 0;
 	public static string[]	_bTime = new string[11];
+	public static float		meleeMarkZ = 0;			//destroy marks' shared depth
 }
 public class PlayerManager : MonoBehaviour {
 	//플레이어 게임오브젝트의 트랜스폼

@@ -1,0 +1,279 @@
+// Stand-in for Unity's built-in components (Animation, Animator, AudioSource, Renderer, Camera,
+// Rigidbody, colliders) and Physics, written for this project's scripts. Clip art is not here:
+// every animation clip is a blank placeholder one second long.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
+
+	public class AnimationClip : Object
+	{
+		public float length = 1f;
+	}
+
+	public class AnimationState
+	{
+		public string name;
+		public float speed = 1f, time, weight = 1f, length = 1f;
+		public WrapMode wrapMode;
+		public int layer;
+		public AnimationBlendMode blendMode;
+		public bool enabled;
+		public float normalizedTime { get { return time / length; } set { time = value * length; } }
+		public void AddMixingTransform(Transform mix) { }
+		public void AddMixingTransform(Transform mix, bool recursive) { }
+	}
+
+	public class Animation : Behaviour
+	{
+		static readonly List<Animation> playing = new List<Animation>();
+		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+		public AnimationClip clip;
+		public WrapMode wrapMode;
+
+		public AnimationState this[string name]
+		{
+			get
+			{
+				if (!states.TryGetValue(name, out var s)) states[name] = s = new AnimationState { name = name, wrapMode = wrapMode };
+				return s;
+			}
+		}
+
+		public bool isPlaying { get { return states.Values.Any(s => s.enabled); } }
+		public bool IsPlaying(string name) { return states.TryGetValue(name, out var s) && s.enabled; }
+
+		public bool Play() { return clip != null && Play(clip.name); }
+		public bool Play(string name)
+		{
+			var s = this[name];
+			foreach (var other in states.Values) if (other != s && other.layer == s.layer) Rewind(other);
+			if (s.speed < 0 && s.time <= 0) s.time = s.length;
+			s.enabled = true;
+			if (!playing.Contains(this)) playing.Add(this);
+			return true;
+		}
+		public void CrossFade(string name) { Play(name); }
+		public void CrossFade(string name, float fadeLength) { Play(name); }
+		public void Stop() { foreach (var s in states.Values) Rewind(s); }
+		public void Stop(string name) { if (states.TryGetValue(name, out var s)) Rewind(s); }
+		static void Rewind(AnimationState s) { s.enabled = false; s.time = 0; }
+
+		internal static void Reset() { playing.Clear(); }
+		internal static void StepAll(float dt)
+		{
+			foreach (var a in playing.ToArray())
+			{
+				if (a.IsDead) { playing.Remove(a); continue; }
+				if (!a.enabled || !a.gameObject.activeInHierarchy) continue;
+				foreach (var s in a.states.Values.Where(s => s.enabled))
+				{
+					s.time += dt * s.speed;
+					var mode = s.wrapMode == WrapMode.Default ? a.wrapMode : s.wrapMode;
+					if (mode == WrapMode.Loop || mode == WrapMode.PingPong) s.time = Mathf.Repeat(s.time, s.length);
+					else if (s.time >= s.length || s.time <= 0 && s.speed < 0)
+					{
+						if (mode == WrapMode.ClampForever) s.time = Mathf.Clamp(s.time, 0, s.length);
+						else Rewind(s);
+					}
+				}
+				if (!a.isPlaying) playing.Remove(a);
+			}
+		}
+	}
+
+	public class Animator : Behaviour
+	{
+		public float speed = 1f;
+	}
+
+	public class AudioClip : Object { }
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f;
+		public bool loop;
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = clip != null; }
+		public void Stop() { isPlaying = false; }
+	}
+
+	public class Texture : Object { }
+	public class Texture2D : Texture
+	{
+		public int width, height;
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+	}
+
+	public class Material : Object
+	{
+		public Color color = Color.white;
+		public Texture mainTexture;
+		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
+		public Material() { }
+		public Material(Material source)
+		{
+			name = source.name; color = source.color; mainTexture = source.mainTexture;
+			foreach (var p in source.offsets) offsets[p.Key] = p.Value;
+		}
+		public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
+		public Vector2 GetTextureOffset(string propertyName) { return offsets.TryGetValue(propertyName, out var v) ? v : Vector2.zero; }
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public Material material = new Material();
+	}
+
+	public class Camera : Behaviour
+	{
+		public float fieldOfView = 60f, orthographicSize = 5f;
+		public Rect rect = new Rect(0, 0, 1, 1);
+		public Color backgroundColor;
+
+		public static Camera main
+		{
+			get
+			{
+				foreach (var go in GameObject.FindGameObjectsWithTag("MainCamera"))
+					if (go.GetComponent<Camera>() is Camera c && c.enabled) return c;
+				return null;
+			}
+		}
+
+		/// <summary>A perspective projection onto the 1280 x 720 screen; z is the depth in front of
+		/// the camera (negative behind).</summary>
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+			float f = (Screen.height / 2f) / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			float z = local.z == 0 ? 1e-5f : local.z;
+			return new Vector3(Screen.width / 2f + local.x * f / z, Screen.height / 2f + local.y * f / z, local.z);
+		}
+	}
+
+	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity;
+		public float mass = 1f;
+		public bool useGravity = true, isKinematic;
+		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
+		public void AddForce(Vector3 force, ForceMode mode)
+		{
+			float step = 0.02f;
+			velocity += mode == ForceMode.Force ? force * step / mass : mode == ForceMode.Acceleration ? force * step
+				: mode == ForceMode.Impulse ? force / mass : force;
+		}
+	}
+
+	/// <summary>Colliders are approximated as spheres around their centre.</summary>
+	public abstract class Collider : Component
+	{
+		public bool enabled = true, isTrigger;
+		public Vector3 center;
+		internal abstract float Extent { get; }
+		internal Vector3 WorldCenter { get { return transform.TransformPoint(center); } }
+		internal float WorldRadius
+		{
+			get { Vector3 s = transform.lossyScale; return Extent * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)); }
+		}
+	}
+	public class SphereCollider : Collider
+	{
+		public float radius = 0.5f;
+		internal override float Extent { get { return radius; } }
+	}
+	public class CapsuleCollider : Collider
+	{
+		public float radius = 0.5f, height = 2f;
+		public int direction = 1;
+		internal override float Extent { get { return Mathf.Max(radius, height / 2f); } }
+	}
+	public class BoxCollider : Collider
+	{
+		public Vector3 size = Vector3.one;
+		internal override float Extent { get { return Mathf.Max(size.x, size.y, size.z) / 2f; } }
+	}
+
+	public struct RaycastHit
+	{
+		public Collider collider;
+		public Vector3 point;
+		public float distance;
+		public Transform transform { get { return collider.transform; } }
+	}
+
+	public static class Physics
+	{
+		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+
+		internal static void Reset() { touching.Clear(); }
+		static List<Collider> Live()
+		{
+			return Engine.sceneObjects.Where(g => !g.IsDead && g.activeInHierarchy)
+				.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !c.IsDead).ToList();
+		}
+
+		/// <summary>Moves the rigidbodies, then raises OnTriggerEnter on the first frame that two
+		/// colliders overlap where one is a trigger.</summary>
+		internal static void Step()
+		{
+			float dt = Time.deltaTime;
+			foreach (var go in Engine.sceneObjects.ToArray())
+				if (!go.IsDead && go.activeInHierarchy && go.GetComponent<Rigidbody>() is Rigidbody rb && !rb.isKinematic)
+				{
+					if (rb.useGravity) rb.velocity += gravity * dt;
+					go.transform.position += rb.velocity * dt;
+				}
+			var colliders = Live();
+			var now = new HashSet<(Collider, Collider)>();
+			for (int i = 0; i < colliders.Count; i++)
+				for (int j = i + 1; j < colliders.Count; j++)
+				{
+					Collider a = colliders[i], b = colliders[j];
+					if (!a.isTrigger && !b.isTrigger || a.gameObject == b.gameObject) continue;
+					float r = a.WorldRadius + b.WorldRadius;
+					if ((a.WorldCenter - b.WorldCenter).sqrMagnitude > r * r) continue;
+					now.Add((a, b));
+					if (touching.Contains((a, b))) continue;
+					Trigger(a, b);
+					Trigger(b, a);
+				}
+			touching = now;
+		}
+
+		static void Trigger(Collider self, Collider other)
+		{
+			if (self.IsDead || other.IsDead || !self.gameObject.activeInHierarchy) return;
+			foreach (var mb in self.gameObject.components.OfType<MonoBehaviour>().ToArray())
+				if (mb.enabled && mb.awoken && !mb.IsDead) Engine.Call(mb, "OnTriggerEnter", other);
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance)
+		{
+			hit = new RaycastHit();
+			Vector3 d = direction.normalized;
+			float best = float.MaxValue;
+			foreach (var c in Live())
+			{
+				Vector3 to = c.WorldCenter - origin;
+				float along = Vector3.Dot(to, d), r = c.WorldRadius;
+				float miss = (to - d * along).sqrMagnitude;
+				if (miss > r * r) continue;
+				float t = along - Mathf.Sqrt(r * r - miss);
+				if (t < 0 && to.sqrMagnitude > r * r || t > distance || t >= best) continue;
+				best = Mathf.Max(t, 0);
+				hit = new RaycastHit { collider = c, distance = best, point = origin + d * best };
+			}
+			return hit.collider != null;
+		}
+	}
+}
