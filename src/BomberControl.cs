@@ -68,7 +68,7 @@ public class BomberControl : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider Coll) {
 		if (Coll.CompareTag("Enemy")) {
-			Coll.gameObject.SendMessage("ApplyDamage", damagePower);
+			Coll.gameObject.SendMessage("ApplyDamage", (int)damagePower);
 		}
     }
 }

@@ -51,7 +51,7 @@ void Awake()
 	void GetLifeData()
 	{
 		var md5 = new MD5CryptoServiceProvider();
-		var secureStr = md5.ComputeHash(Encoding.UTF8.GetBytes("PREFS_KEY_PLACEHOLDER"));
+		var secureStr = md5.ComputeHash(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
 		long temp = Convert.ToInt64(SecurityPlayerPrefs.GetString("5", secureStr));
 
 		// The stored value is a DateTime.ToBinary result, written by AddLife.
@@ -117,7 +117,7 @@ void Awake()
 	void AddLife(int life)
 	{
 		var md5 = new MD5CryptoServiceProvider();
-		var secureStr = md5.ComputeHash(Encoding.UTF8.GetBytes("PREFS_KEY_PLACEHOLDER"));
+		var secureStr = md5.ComputeHash(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
 		oldDate = DateTime.Now;
 		SecurityPlayerPrefs.SetString("5", oldDate.ToBinary().ToString(), secureStr);
 		SecurityPlayerPrefs.SetString("6", life.ToString(), secureStr);
@@ -205,7 +205,7 @@ void Awake()
 	void SetLifeData()
 	{
 		var md5 = new MD5CryptoServiceProvider();
-		var secureStr = md5.ComputeHash(Encoding.UTF8.GetBytes("PREFS_KEY_PLACEHOLDER"));
+		var secureStr = md5.ComputeHash(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
 		SecurityPlayerPrefs.SetString("6", currentLife.ToString(), secureStr);
 	}
 	

@@ -147,7 +147,7 @@ public class LobbyManager : MonoBehaviour
 	private void GetDefaultData()
 	{
 		MD5 md5 = new MD5CryptoServiceProvider();
-		byte[] saveKey = md5.ComputeHash(Encoding.UTF8.GetBytes("YOUR_SAVE_PASSWORD"));
+		byte[] saveKey = md5.ComputeHash(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
 		
 		ProjectDataControl.userName = PlayerPrefs.GetString("2");
 		ProjectDataControl.optionDifficulty = Convert.ToInt16(PlayerPrefs.GetString("97"));
@@ -461,7 +461,7 @@ public class LobbyManager : MonoBehaviour
 	private void SetDataPrefs(string _index, string _data)
 	{
 		MD5 md5 = new MD5CryptoServiceProvider();
-		byte[] saveKey = md5.ComputeHash(Encoding.UTF8.GetBytes("YOUR_SAVE_PASSWORD"));
+		byte[] saveKey = md5.ComputeHash(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
 		SecurityPlayerPrefs.SetString(_index, _data, saveKey);
 	}
 	
@@ -521,7 +521,7 @@ public class LobbyManager : MonoBehaviour
 	public void InputName()
 	{
 		ProjectDataControl.userName = userName.text;
-		SetDataPrefs("2",userName.text);
+		PlayerPrefs.SetString("2",userName.text);
 	}
 	
 }

@@ -131,7 +131,7 @@ public class UgradeManager : MonoBehaviour {
 		MD5 md5 = new MD5CryptoServiceProvider();
 		// The key is the 16-byte MD5 hash of a fixed string, so every save and load must hash the
 		// same string.
-		byte[] key = md5.ComputeHash(Encoding.UTF8.GetBytes("ENCRYPTION_KEY_PLACEHOLDER"));
+		byte[] key = md5.ComputeHash(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
 		
 		ProjectDataControl.scoreSumAll = scoreSum;
 		SecurityPlayerPrefs.SetString("9", scoreSum.ToString(), key);
