@@ -1,0 +1,15 @@
+using Xunit;
+
+public class StaffTests : Play
+{
+	[Fact]
+	public void TweenOnStartsTheCreditsScroll()
+	{
+		Host.Start();
+		Assert.Contains("label credits", Run("click goStaff", "show"));
+		var scroll = Find("thanksTo").GetComponent<TweenPosition>();
+		Assert.False(scroll.enabled);
+		Run("click TweenOn");
+		Assert.True(scroll.enabled);
+	}
+}
