@@ -65,9 +65,9 @@ public static class Host
 				case "stick":
 					foreach (var j in UnityEngine.Object.FindObjectsOfType<UIJoystick>().Where(j => j.name == "joystick" + w[1].ToUpperInvariant()))
 						j.position = new Vector2(Number(w[2]), Number(w[3]));
-					Engine.Step();
+					Frame();
 					break;
-				case "key": Input.SetKey(KeyCode.Escape, w[2] == "down"); Engine.Step(); break;
+				case "key": Input.SetKey(KeyCode.Escape, w[2] == "down"); Frame(); break;
 				case "drag": Touches(new Touch { position = new Vector2(640, 360), deltaPosition = new Vector2(Number(w[1]), Number(w[2])), phase = TouchPhase.Moved }); break;
 				case "pinch":
 					float d = Number(w[1]) / 2;
@@ -94,7 +94,7 @@ public static class Host
 	static void Touches(params Touch[] touches)
 	{
 		Input.SetTouches(touches);
-		Engine.Step();
+		Frame();
 		Input.SetTouches();
 	}
 
@@ -110,9 +110,19 @@ public static class Host
 		if (button == null) { Engine.Out.WriteLine("no button " + name + " on screen"); return; }
 		var ui = button.GetComponent<UIButton>();
 		if (ui != null && !ui.isEnabled) { Engine.Out.WriteLine("button " + name + " is disabled"); return; }
+		// A toggle flips on its click before it notifies its handler, as NGUI's UIToggle does.
+		if (down && button.GetComponent<UIToggle>() is UIToggle toggle) toggle.value = !toggle.value;
 		if (down) Engine.Call(button.target, button.handler);
 		if (up && button.release != null) Engine.Call(button.target, button.release);
+		Frame();
+	}
+
+	/// <summary>One frame; where it loaded a scene, also the new scene's first frame, as the screen shows it.</summary>
+	static void Frame()
+	{
+		int loads = Engine.Loads;
 		Engine.Step();
+		if (Engine.Loads != loads) Engine.Step();
 	}
 
 	/// <summary>The scene's name, then what is visible: labels, buttons, sliders, toggles and GUI text.</summary>

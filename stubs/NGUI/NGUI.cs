@@ -26,7 +26,9 @@ public class UISlider : MonoBehaviour
 
 public class UIButton : MonoBehaviour
 {
-	public bool isEnabled = true;
+	bool state = true;
+	/// <summary>As NGUI reads it: false also while the button behaviour itself is disabled.</summary>
+	public bool isEnabled { get { return enabled && state; } set { state = value; } }
 }
 
 public class UIToggle : MonoBehaviour
@@ -43,5 +45,18 @@ public class UIJoystick : MonoBehaviour
 public class UITweener : MonoBehaviour { }
 public class TweenPosition : UITweener { }
 public class TweenRotation : UITweener { }
-public class TweenScale : UITweener { }
+/// <summary>Scales its object from "from" to "to" over duration while enabled, then stops.</summary>
+public class TweenScale : UITweener
+{
+	public Vector3 from = Vector3.one, to = Vector3.one;
+	public float duration = 1f;
+	float factor;
+
+	void Update()
+	{
+		factor = duration > 0 ? Mathf.Clamp01(factor + Time.deltaTime / duration) : 1f;
+		transform.localScale = Vector3.Lerp(from, to, factor);
+		if (factor >= 1f) enabled = false;
+	}
+}
 public class TweenAlpha : UITweener { }

@@ -173,7 +173,8 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Colliders are approximated as spheres around their centre.</summary>
+	/// <summary>Colliders are approximated as spheres around their centre; a box is tested as a box
+	/// against the other collider's sphere.</summary>
 	public abstract class Collider : Component
 	{
 		public bool enabled = true, isTrigger;
@@ -216,6 +217,8 @@ namespace UnityEngine
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
 		internal static void Reset() { touching.Clear(); }
+		/// <summary>A switched-off object leaves its contacts: switched on again, it enters anew.</summary>
+		internal static void Forget(GameObject go) { touching.RemoveWhere(p => p.Item1.gameObject == go || p.Item2.gameObject == go); }
 		static List<Collider> Live()
 		{
 			return Engine.sceneObjects.Where(g => !g.IsDead && g.activeInHierarchy)
@@ -240,14 +243,26 @@ namespace UnityEngine
 				{
 					Collider a = colliders[i], b = colliders[j];
 					if (!a.isTrigger && !b.isTrigger || a.gameObject == b.gameObject) continue;
-					float r = a.WorldRadius + b.WorldRadius;
-					if ((a.WorldCenter - b.WorldCenter).sqrMagnitude > r * r) continue;
+					if (!Overlap(a, b)) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;
 					Trigger(a, b);
 					Trigger(b, a);
 				}
 			touching = now;
+		}
+
+		static bool Overlap(Collider a, Collider b)
+		{
+			if (b is BoxCollider && !(a is BoxCollider)) { var t = a; a = b; b = t; }
+			if (a is BoxCollider box)
+			{
+				Vector3 p = box.transform.InverseTransformPoint(b.WorldCenter) - box.center, h = box.size * 0.5f;
+				Vector3 q = new Vector3(Mathf.Clamp(p.x, -h.x, h.x), Mathf.Clamp(p.y, -h.y, h.y), Mathf.Clamp(p.z, -h.z, h.z));
+				return (box.transform.TransformPoint(q + box.center) - b.WorldCenter).sqrMagnitude <= b.WorldRadius * b.WorldRadius;
+			}
+			float r = a.WorldRadius + b.WorldRadius;
+			return (a.WorldCenter - b.WorldCenter).sqrMagnitude <= r * r;
 		}
 
 		static void Trigger(Collider self, Collider other)

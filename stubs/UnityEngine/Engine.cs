@@ -27,6 +27,8 @@ namespace UnityEngine
 		public static TextWriter Out = Console.Out;
 		/// <summary>Errors logged so far (exceptions in scripts, missing receivers, LogError).</summary>
 		public static int ErrorCount;
+		/// <summary>Scene loads so far.</summary>
+		public static int Loads;
 		/// <summary>Set by Application.Quit.</summary>
 		public static bool QuitRequested;
 		/// <summary>What GUILayout.Label drew in the last frame's OnGUI.</summary>
@@ -59,6 +61,7 @@ namespace UnityEngine
 			sceneObjects.RemoveAll(g => !g.isAsset);
 			invokes.Clear(); coroutines.Clear(); destroys.Clear();
 			Application.loadedLevelName = scene;
+			Loads++;
 			Time.timeSinceLevelLoad = 0;
 			Out.WriteLine("[scene] " + scene + (builders.ContainsKey(scene) ? "" : " (no builder: empty scene)"));
 			if (!builders.TryGetValue(scene, out var build)) return;
@@ -66,6 +69,8 @@ namespace UnityEngine
 			try { build(); }
 			finally { building = false; }
 			foreach (var go in sceneObjects.Where(g => g.transform.parent == null && !g.isAsset).ToArray()) WakeTree(go);
+			// What the scene's Awake calls destroyed is gone before the first frame: it never starts.
+			DestroyDue();
 		}
 
 		/// <summary>Makes an object (and its children) a prefab: an asset outside the scene.</summary>
@@ -108,12 +113,17 @@ namespace UnityEngine
 		/// <summary>Deferred destroys and a pending scene load, as at the end of a Unity frame.</summary>
 		public static void EndOfFrame()
 		{
+			DestroyDue();
+			if (pendingLevel != null) LoadLevel(pendingLevel);
+		}
+
+		static void DestroyDue()
+		{
 			foreach (var d in destroys.Where(d => d.Value <= Time.time).ToArray())
 			{
 				destroys.Remove(d);
 				if (d.Key) DestroyNow(d.Key);
 			}
-			if (pendingLevel != null) LoadLevel(pendingLevel);
 		}
 
 		static bool Alive(MonoBehaviour mb) { return !mb.IsDead && mb.enabled && mb.gameObject.activeInHierarchy && mb.awoken; }
@@ -143,6 +153,7 @@ namespace UnityEngine
 		internal static void ActivationChanged(GameObject go, bool nowActive)
 		{
 			if (building || go.isAsset) return;
+			if (!nowActive) Physics.Forget(go);
 			foreach (var mb in go.components.OfType<MonoBehaviour>().ToArray())
 			{
 				if (mb.IsDead) continue;
