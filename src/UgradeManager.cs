@@ -158,11 +158,11 @@ public class UgradeManager : MonoBehaviour {
 		// The gauge shows the staged value over its max, so 100 of 200 gives 0.5 and the label
 		// reads "50%".
 		gageArmor.value = (float)tempArmor/(float)armorMax;
-		valueArmor.text = (gageArmor.value * 100).ToString() + "%";
+		valueArmor.text = (gageArmor.value * 100).ToString("G7") + "%";
 		gageSpeed.value = (float)tempSpeed/(float)speedMax;
-		valueSpeed.text = (gageSpeed.value * 100).ToString() + "%";
+		valueSpeed.text = (gageSpeed.value * 100).ToString("G7") + "%";
 		gageBooster.value = (float)tempBooster/(float)boosterMax;
-		valueBooster.text = (gageBooster.value * 100).ToString() + "%";
+		valueBooster.text = (gageBooster.value * 100).ToString("G7") + "%";
 	}
 
 	void updateValue() {
