@@ -110,8 +110,8 @@ public class GuideManager : MonoBehaviour {
 		boosterMsgR.SetActive(true);
 		buttonObj[1].SetActive(true);
 		Invoke ("BoosterMsgUpOn", 3.5f);
-		// Fallback after 20 seconds: moves on if the gauge is still at or above 0.75, the opposite
-		// case of the check in Update.
+		// Fallback after 20 seconds: moves on if the step is still open and the gauge is still at or
+		// above 0.75, the opposite case of the check in Update.
 		Invoke ("BoosterCheck2", 20f);
 		Destroy(boosterMsgL, 1.5f);
 		Destroy(boosterMsgR, 1.5f);
@@ -119,7 +119,7 @@ public class GuideManager : MonoBehaviour {
 
 	void BoosterCheck2()
 	{
-		if (booster.value >=0.75f)
+		if (boosterCheck && booster.value >=0.75f)
 		{
 			SideStepOn();
 			boosterCheck = false;
