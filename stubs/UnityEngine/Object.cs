@@ -168,7 +168,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string method, float time, float repeatRate) { Engine.invokes.Add(new Engine.PendingInvoke { owner = this, method = method, due = Time.time + time, rate = repeatRate }); }
 		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == (object)this); }
 		public void CancelInvoke(string method) { Engine.invokes.RemoveAll(i => i.owner == (object)this && i.method == method); }
-		public bool IsInvoking(string method) { return Engine.invokes.Any(i => i.owner == (object)this && i.method == method); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string method) { return StartCoroutine(method, null); }
@@ -181,8 +180,6 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(string method) { Engine.coroutines.RemoveAll(c => c.owner == (object)this && c.method == method); }
 		public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == (object)this); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }

@@ -40,30 +40,5 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				while (true)
-				{
-					Vector2 v = new Vector2(value * 2f - 1f, value * 2f - 1f);
-					if (v.x * v.x + v.y * v.y <= 1f) return v;
-				}
-			}
-		}
-
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 v = insideUnitSphere;
-					float sqr = v.sqrMagnitude;
-					if (sqr > 1E-06f) return v / Mathf.Sqrt(sqr);
-				}
-			}
-		}
 	}
 }

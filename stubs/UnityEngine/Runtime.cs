@@ -50,7 +50,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Out.WriteLine("[log] " + message); }
-		public static void LogWarning(object message) { Engine.Out.WriteLine("[warning] " + message); }
 		public static void LogError(object message) { Engine.LogError(message + ""); }
 	}
 
@@ -94,7 +93,6 @@ namespace UnityEngine
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out var v) ? v : defaultValue; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); Save(); }
 		public static void DeleteAll() { values.Clear(); Save(); }
 		public static void Save()
 		{
