@@ -155,6 +155,9 @@ public class GameManager : MonoBehaviour {
 		// time from an earlier stage.
 		ProjectDataControl.playTime = 0;	//플레이 타임 초기화
 
+        for (int i = 0; i < lampObject.Length; i++) {
+            lampObject[i].SetActive(false);
+        }
         //Load enemys attackLog from "attackSequence+stageNum"
         if (!ProjectDataControl.practiceMode){
 
@@ -286,9 +289,6 @@ public class GameManager : MonoBehaviour {
         popupQuit.SetActive(false);
         effectHit.SetActive(false);
         alertScreen.SetActive(false);
-        for (int i = 0; i < lampObject.Length; i++) {
-            lampObject[i].SetActive(false);
-        }
 		//Refalshing
         InvokeRepeating("ReloadCheck", 10, 3);
         InvokeRepeating("CheckStatus", 0.1f, 0.5f);

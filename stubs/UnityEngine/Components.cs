@@ -238,12 +238,17 @@ namespace UnityEngine
 				}
 			var colliders = Live();
 			var now = new HashSet<(Collider, Collider)>();
+			// Each collider's sphere once a frame: the pairs below only compare them.
+			var centers = colliders.Select(c => c.WorldCenter).ToArray();
+			var radii = colliders.Select(c => c.WorldRadius).ToArray();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
 					Collider a = colliders[i], b = colliders[j];
-					if (!a.isTrigger && !b.isTrigger || a.gameObject == b.gameObject) continue;
-					if (!Overlap(a, b)) continue;
+					if (!a.isTrigger && !b.isTrigger) continue;
+					float r = radii[i] + radii[j];
+					if (a is BoxCollider || b is BoxCollider ? !Overlap(a, b) : (centers[i] - centers[j]).sqrMagnitude > r * r) continue;
+					if (ReferenceEquals(a.gameObject, b.gameObject)) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;
 					Trigger(a, b);

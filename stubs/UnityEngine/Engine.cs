@@ -119,11 +119,11 @@ namespace UnityEngine
 
 		static void DestroyDue()
 		{
-			foreach (var d in destroys.Where(d => d.Value <= Time.time).ToArray())
-			{
-				destroys.Remove(d);
-				if (d.Key) DestroyNow(d.Key);
-			}
+			float now = Time.time;
+			var due = destroys.Where(d => d.Value <= now).ToArray();
+			if (due.Length == 0) return;
+			destroys.RemoveAll(d => d.Value <= now);
+			foreach (var d in due) if (d.Key) DestroyNow(d.Key);
 		}
 
 		static bool Alive(MonoBehaviour mb) { return !mb.IsDead && mb.enabled && mb.gameObject.activeInHierarchy && mb.awoken; }
