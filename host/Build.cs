@@ -51,6 +51,14 @@ public static class Build
 		return go;
 	}
 
+	/// <summary>An effect prefab whose copies remove themselves after seconds.</summary>
+	public static GameObject Effect(string name, float seconds)
+	{
+		var go = Obj(name);
+		go.AddComponent<SelfDestroy>().destoryTime = seconds;
+		return Prefab(go);
+	}
+
 	/// <summary>Makes go a prefab: an asset that is not in the scene.</summary>
 	public static GameObject Prefab(GameObject go) { return Engine.MakePrefab(go); }
 

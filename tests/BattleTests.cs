@@ -1,15 +1,11 @@
 using System.Globalization;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using UnityEngine;
 using Xunit;
 
 /// <summary>5_inGame, a normal stage: the battle as the lobby and hangar start it.</summary>
 public abstract class BattlePlay : Play
 {
-	static readonly byte[] secret = MD5.HashData(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
-
 	/// <summary>A first start's save with stages up to this one open and the shop's upgrades (keys 71, 70);
 	/// the lobby's pick, the hangar's commands, the battle.</summary>
 	protected string Battle(int stage, string gun = null, string suit = null, params string[] hangar)

@@ -1,5 +1,3 @@
-using System.Security.Cryptography;
-using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -35,7 +33,7 @@ public class IntroTests : Play
 	public void TheStageDecidesBetweenDayAndNightObjects(int stage, bool night)
 	{
 		Host.Start();
-		SecurityPlayerPrefs.SetString("10", stage + "&0&0&0&0&0", MD5.HashData(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER")));
+		SecurityPlayerPrefs.SetString("10", stage + "&0&0&0&0&0", secret);
 		Load("2_lobby");
 		Run("click SelStage" + stage);
 		Load("4_intro");

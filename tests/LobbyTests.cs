@@ -1,15 +1,9 @@
 using System;
-using System.Security.Cryptography;
-using System.Text;
 using UnityEngine;
 using Xunit;
 
 public class LobbyTests : Play
 {
-	static readonly byte[] secret = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
-	public static void Secure(string key, string value) { SecurityPlayerPrefs.SetString(key, value, secret); }
-	public static string Secure(string key) { return SecurityPlayerPrefs.GetString(key, secret); }
-
 	/// <summary>The title's first start seeds the save; past the first practice (guide step 1), then save changes, then the lobby.</summary>
 	public static string ToLobby(Func<string[], string> run, Action save = null)
 	{

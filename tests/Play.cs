@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -11,6 +13,10 @@ using Xunit;
 /// </summary>
 public abstract class Play : IDisposable
 {
+	/// <summary>The save data's secret, hashed as the scripts hash it.</summary>
+	protected static readonly byte[] secret = MD5.HashData(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
+	protected static void Secure(string key, string value) { SecurityPlayerPrefs.SetString(key, value, secret); }
+	protected static string Secure(string key) { return SecurityPlayerPrefs.GetString(key, secret); }
 	protected readonly string prefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
 	readonly StringWriter output = new StringWriter();
 

@@ -1,15 +1,11 @@
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 public class RankingTests : Play
 {
-	static readonly byte[] secret = MD5.HashData(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
-
 	/// <summary>A seeded save with that money, the lobby loaded from it, then its ranking button.</summary>
 	string Ranking(int money = 10000)
 	{

@@ -1,12 +1,9 @@
 using System;
-using System.Security.Cryptography;
-using System.Text;
 using UnityEngine;
 using Xunit;
 
 public class ReinforceTests : Play
 {
-	static readonly byte[] secret = MD5.HashData(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
 	static readonly string[] secured = { "5", "6", "9", "10", "53", "70", "71" };
 
 	/// <summary>

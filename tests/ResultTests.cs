@@ -1,14 +1,10 @@
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 public class ResultTests : Play
 {
-	static readonly byte[] secret = MD5.HashData(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
-
 	/// <summary>
 	/// A seeded save that has reached stage max (armor 100, doubled to 200 by the lobby), the lobby
 	/// loaded and the stage picked, then the battle's totals as GameManager's SendResult leaves them.

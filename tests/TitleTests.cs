@@ -1,13 +1,9 @@
 using System;
-using System.Security.Cryptography;
-using System.Text;
 using UnityEngine;
 using Xunit;
 
 public class TitleTests : Play
 {
-	static readonly byte[] secret = MD5.HashData(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
-
 	[Fact]
 	public void FirstStartSeedsTheSaveAndHoldsTimeUntilTheMessageIsClosed()
 	{

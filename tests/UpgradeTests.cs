@@ -27,8 +27,8 @@ public class UpgradeTests : Play
 		Assert.Contains("label valueBooster: 52.5%", shown);
 		Assert.Contains("COST : $ -6,000", Run("click PlayerPopup", "wait 1.6", "show"));
 		Run("click Confirmupgrade", "wait 1.6");
-		Assert.Equal("210&105&105", LobbyTests.Secure("70"));
-		Assert.Equal("4000", LobbyTests.Secure("9"));
+		Assert.Equal("210&105&105", Secure("70"));
+		Assert.Equal("4000", Secure("9"));
 		Assert.Contains("label upgradeSuit: 52.5%\\n52.5%\\n52.5%", Run("click goReinforce", "wait 0.5", "show"));
 		Restart();
 		Assert.Contains("label textScoreSum: $ 4,000", LobbyTests.ToLobby(Run) + Run("show"));
@@ -52,7 +52,7 @@ public class UpgradeTests : Play
 	[InlineData("upgradeMissCapa", 2001, true)]
 	public void SuitNeedsTheCostAndWeaponsMoreThanIt(string handler, int money, bool accepted)
 	{
-		Shop(() => LobbyTests.Secure("9", money.ToString()));
+		Shop(() => Secure("9", money.ToString()));
 		Assert.Equal(!accepted, Run("click " + handler, "wait 0.3", "show").Contains("label scoreTotal: \n"));
 		var shown = Run("wait 1.6", "show");
 		Assert.Equal(accepted && handler == "AddArmor", shown.Contains("label scoreTotal: $ 0"));
@@ -70,8 +70,8 @@ public class UpgradeTests : Play
 		var shown = Run("wait 1.6", "show");
 		Assert.Contains("label scoreTotal: $ 8,000", shown);
 		Assert.Contains("slider gageGunPower: 0.75", shown);
-		Assert.Equal("150&1800&100&12", LobbyTests.Secure("71"));
-		Assert.Equal("8000", LobbyTests.Secure("9"));
+		Assert.Equal("150&1800&100&12", Secure("71"));
+		Assert.Equal("8000", Secure("9"));
 	}
 
 	[Theory]
@@ -79,9 +79,9 @@ public class UpgradeTests : Play
 	[InlineData("upgradeMissCapa", "100&1800&100&18", "label labelMissileCapacity: MAX 24", "100&1800&100&24")]
 	public void CapacityAtItsTopReadsMaxAndTakesNoMore(string handler, string weapons, string max, string saved)
 	{
-		Shop(() => LobbyTests.Secure("71", weapons));
+		Shop(() => Secure("71", weapons));
 		Assert.Contains(max, Run("click " + handler, "wait 1.6", "click Confirmupgrade", "wait 1.6", "show"));
-		Assert.Equal(saved, LobbyTests.Secure("71"));
+		Assert.Equal(saved, Secure("71"));
 		Assert.DoesNotContain("popupMessage", Run("click " + handler, "wait 1.6", "show"));
 	}
 
@@ -93,7 +93,7 @@ public class UpgradeTests : Play
 		Assert.DoesNotContain("popupMessage", shown);
 		Assert.Contains("label scoreTotal: $ 10,000", shown);
 		Assert.Contains("slider gageMissilePower: 0.50", shown);
-		Assert.Equal("100&1800&100&12", LobbyTests.Secure("71"));
+		Assert.Equal("100&1800&100&12", Secure("71"));
 	}
 
 	[Theory]

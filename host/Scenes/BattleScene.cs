@@ -383,12 +383,7 @@ public static class BattleScene
 		return go;
 	}
 
-	static GameObject Effect(string name)
-	{
-		var go = Build.Obj(name);
-		go.AddComponent<SelfDestroy>().destoryTime = EffectTime;
-		return Build.Prefab(go);
-	}
+	static GameObject Effect(string name) { return Build.Effect(name, EffectTime); }
 
 	static GameObject Renderer(string name, GameObject parent)
 	{

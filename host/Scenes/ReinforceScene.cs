@@ -118,12 +118,7 @@ public static class ReinforceScene
 		return weapon;
 	}
 
-	static GameObject Effect(string name)
-	{
-		var effect = Build.Obj(name);
-		effect.AddComponent<SelfDestroy>().destoryTime = EffectTime;
-		return Build.Prefab(effect);
-	}
+	static GameObject Effect(string name) { return Build.Effect(name, EffectTime); }
 
 	static void BuildHelp(GameObject helpMain, GameObject help3D)
 	{
