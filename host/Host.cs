@@ -70,7 +70,7 @@ public static class Host
 				case "key": Input.SetKey(KeyCode.Escape, w[2] == "down"); Frame(); break;
 				case "drag": Touches(new Touch { position = new Vector2(640, 360), deltaPosition = new Vector2(Number(w[1]), Number(w[2])), phase = TouchPhase.Moved }); break;
 				case "pinch":
-					float d = Number(w[1]) / 2;
+					float d = Mathf.Max(Number(w[1]), -199f) / 2; // the fingers stop short of passing each other
 					Touches(new Touch { position = new Vector2(540 - d, 360), deltaPosition = new Vector2(-d, 0), phase = TouchPhase.Moved },
 						new Touch { fingerId = 1, position = new Vector2(740 + d, 360), deltaPosition = new Vector2(d, 0), phase = TouchPhase.Moved });
 					break;

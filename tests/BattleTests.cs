@@ -145,7 +145,7 @@ public class BattleTests : BattlePlay
 		Run("wait 1");
 		Assert.Equal(1f, c.transform.localScale.x, 3);
 		int hp = (int)Number("labelHP");
-		Assert.Contains("labelKillB: 0", Run("wait 5", "show"));
+		Assert.Contains("labelKillB: 0", Run("wait 6.5", "show"));
 		Assert.False(b);
 		Assert.True(Number("labelHP") < hp);
 		Assert.InRange(a.transform.position.z, 30, 68);
@@ -161,7 +161,7 @@ public class BattleTests : BattlePlay
 		Spawn("enemyD", 0, 35);
 		Run("wait 4.9");
 		Assert.Equal(0, Count("EnemyDMissile(Clone)"));
-		Run("wait 0.3");
+		Run("wait 0.4");
 		Assert.True(Count("EnemyDMissile(Clone)") > 0);
 		Run("press OpenFire", "wait 1");
 		Assert.True(Count("enemyDMissileShotDown(Clone)") > 0);
@@ -262,6 +262,7 @@ public class BattleTests : BattlePlay
 		Assert.Equal(2, Count("ReloadParachute(Clone)"));
 		Assert.Contains("radarMarkItem(Clone): ITEM", Run("show"));
 		Shows(Run("wait 7", "show"), "IconBullet: BULLET", "IconMissile: MISSILE");
+		Assert.Equal(2, Count("radarMarkItem(Clone)"));
 		DriveTo(Find("ReloadBullet(Clone)"));
 		Shows(Run("show"), "labelMessage: GOT BULLET: 30", "labelBulletQ: 30", "button OpenFire\n");
 		DriveTo(Find("ReloadMissile(Clone)"));

@@ -210,6 +210,8 @@ public class InformationTests : Play
 		Run("pinch 600");
 		Assert.Equal(13f, camera.fieldOfView, 0.01f);
 		Assert.Equal(0.24f, rig.position.y, 0.001f);
+		Run("pinch -600");
+		Assert.True(camera.fieldOfView > 13f);
 		Run("pinch 6000");
 		Assert.Equal(9f, camera.fieldOfView);
 		Assert.Equal(0.48f, rig.position.y, 0.001f);

@@ -23,8 +23,9 @@ public class IntroTests : Play
 		Assert.True(Find("dropShipGate").animation.IsPlaying("Take 001"));
 		Assert.Contains("label boosterLabel: 74.2 %", filling);
 
-		Assert.DoesNotContain("[scene]", Run("wait 4.4"));
-		Assert.Contains("[scene] 5_inGame", Run("wait 0.2"));
+		Assert.DoesNotContain("[scene]", Run("wait 4.3"));
+		Assert.Contains("label boosterLabel: 100.0 %", Run("show"));
+		Assert.Contains("[scene] 5_inGame", Run("wait 0.3"));
 	}
 
 	[Theory]

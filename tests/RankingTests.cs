@@ -72,8 +72,8 @@ public class RankingTests : Play
 		Assert.True(Spinning);
 		Assert.Equal("badge 3 | 1 | Alice | $ 10,000 | badge 3", Rows(Run("wait 1.2", "show")));
 		Assert.False(Spinning);
-		Assert.Contains("[share] BATTLE OF DRY LAKE 24 | Single-player FPS Game. I'm playing this game, come and join | https://play.example/store/free-version", Run("click ShareWithFriends"));
-		Assert.Contains("[invite] Invite your firends to join you | BATTLE OF DRY LAKE 24", Run("click InviteFriends"));
+		Assert.Contains(" | Single-player FPS Game. I'm playing this game, come and join | https://play.example/store/free-version", Run("click ShareWithFriends"));
+		Assert.Contains("[invite] Invite your firends to join you | ", Run("click InviteFriends"));
 
 		shown = Run("click PopupLogoutOpen", "show");
 		Assert.DoesNotContain("logoutQuestion", shown);

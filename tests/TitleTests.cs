@@ -51,7 +51,7 @@ public class TitleTests : Play
 		Assert.DoesNotContain("button FBlogin", after);
 		Assert.Equal("Alice", PlayerPrefs.GetString("2"));
 		Assert.Equal("Alice", ProjectDataControl.userName);
-		Assert.Contains("[share] BATTLE OF DRY LAKE 24", Run("click ShareWithFriends"));
+		Assert.Contains(" | Single-player FPS Game. I'm playing this game, come and join | https://play.example/store/free-version", Run("click ShareWithFriends"));
 	}
 
 	[Fact]

@@ -14,6 +14,11 @@ public class WeaponTests : BattlePlay
 		int left = (int)Number("labelBulletQ");
 		Assert.True(left < 1800 && (1800 - left) % 3 == 0, left.ToString());
 		Assert.DoesNotContain("DESTROYED", Run("wait 0.5", "show"));
+		// An enemy that appears on a bullet is hit on its first frame, after its Start.
+		float z = Object.FindObjectsOfType<MoveBullet>().Max(b => b.transform.position.z);
+		var a = Spawn("enemyA", 0, z).GetComponent<EnemyA>();
+		Run("wait 0.01");
+		Assert.True(a.hp < 90);
 	}
 
 	[Fact]
@@ -46,6 +51,7 @@ public class WeaponTests : BattlePlay
 		Run("wait 5");
 		Spawn("enemyB", 0, 50);
 		Spawn("enemyB", 10, 70);
+		Spawn("enemyB", 0, 115);
 		Assert.Contains("SCANNING..", Run("click FireMissile", "wait 0.3", "show"));
 		Shows(Run("wait 0.6", "show"), "LOCK ON  2", "TargetMark1: LOCK");
 		Shows(Run("wait 2", "show"), "labelKillB: 2", "labelSweaponAQ: 2");

@@ -10,7 +10,7 @@ public static class BattleScene
 	const float PlayerRadius = 2f;          // the player's trigger, 1.5 above its feet
 	const float BulletSpeed = 250f;         // MoveBullet: with BulletTime the gun reaches 200
 	const float BulletTime = 0.8f;
-	const float BulletRadius = 1f;          // a bullet moves 4.2 a frame: no enemy is stepped over
+	const float BulletRadius = 1.5f;        // a bullet moves 4.2 a frame: through any enemy's sphere it overlaps for longer
 	const float MissileForce = 5000f;       // MissileA is pushed once: 100 a second (mass 1)
 	const float MissileTime = 2f;           // reaches 200, the boss at 180 included
 	const float GuidedTime = 3f;            // MissileB: time to reach whatever the scan found
@@ -23,7 +23,7 @@ public static class BattleScene
 	const float EnemyMissileForce = 2000f;  // EnemyAmissile: 40 a second
 	const float EnemyBulletForce = 1500f;   // EnemyCbullet: 30 a second, falling from its height
 	const int EnemyDMissileDamage = 2;      // six missiles a second while a D enemy is open
-	const float RadiusA = 3f, RadiusB = 1.5f, RadiusC = 2f, RadiusD = 2.5f, RadiusPractice = 1f;
+	const float RadiusA = 3f, RadiusB = 1.5f, RadiusC = 2f, RadiusD = 2.5f, RadiusPractice = 1.5f;
 	const float BossScale = 3f;             // its weak spot (radius 5, 7.5 below) reaches the ground
 	const float BossLaserLength = 400f;     // the boss laser's beam, from the boss to past the ground
 	const float BossLaserTime = 8f;         // a boss laser and its smoke clear after this
@@ -256,6 +256,8 @@ public static class BattleScene
 		radar.enemyBMark = Build.Prefab(Build.Label("radarMarkB", null, "B").gameObject);
 		var item = Build.Label("radarMarkItem", null, "ITEM").gameObject;
 		item.AddComponent<TweenScale>().enabled = false;
+		// The radar makes a new mark each interval; this one is gone before the next (its Start comes a frame late).
+		item.AddComponent<SelfDestroy>().destoryTime = radar.intervalTime - Engine.FrameTime;
 		Build.Obj("OutRange", item);
 		radar.reloadMark = Build.Prefab(item);
 

@@ -14,6 +14,7 @@ public static class ReinforceScene
 	const float MissileTime = 2f;
 	const float MineRadius = 2f;
 	const float LaserLength = 40f;     // the beam reaches 20 either side of its middle, 15 ahead
+	const float LaserRadius = 5f;      // and 10 to 20 ahead
 	const float TeslaMass = 0.1f;      // WeaponTeslaShock's force of 100 sends it at 20 a second
 	const float TeslaRadius = 17f;     // the shock wave sweeps the dummies' whole line
 	const float EffectTime = 1f;       // explosions and sparks clear themselves after this
@@ -83,14 +84,14 @@ public static class ReinforceScene
 		startAni.aniObject1 = Build.Obj("aniObject1");
 		startAni.aniObject1.AddComponent<TweenRotation>();
 		startAni.aniObject2 = Build.Obj("aniObject2");
-		startAni.aniObject2.AddComponent<TweenPosition>();
+		StandStill(startAni.aniObject2);
 		startAni.aniObject2.AddComponent<TweenRotation>();
 		startAni.aniObject3 = Build.Obj("aniObject3");
-		startAni.aniObject3.AddComponent<TweenPosition>();
+		StandStill(startAni.aniObject3);
 		startAni.aniObjectUi1 = Build.Obj("aniObjectUi1");
-		startAni.aniObjectUi1.AddComponent<TweenPosition>();
+		StandStill(startAni.aniObjectUi1);
 		startAni.aniObjectUi2 = Build.Obj("aniObjectUi2");
-		startAni.aniObjectUi2.AddComponent<TweenPosition>();
+		StandStill(startAni.aniObjectUi2);
 		startAni.spriteUi = Build.Obj("spriteUi");
 		startAni.spriteUi.AddComponent<TweenAlpha>();
 		startAni.soundObject = Build.Obj("soundObject");
@@ -119,6 +120,13 @@ public static class ReinforceScene
 	}
 
 	static GameObject Effect(string name) { return Build.Effect(name, EffectTime); }
+
+	/// <summary>A start-animation TweenPosition from and to where its object stands: no art gives it a path.</summary>
+	static void StandStill(GameObject go)
+	{
+		var tween = go.AddComponent<TweenPosition>();
+		tween.from = tween.to = go.transform.localPosition;
+	}
 
 	static void BuildHelp(GameObject helpMain, GameObject help3D)
 	{
@@ -161,13 +169,15 @@ public static class ReinforceScene
 		landmine.explosion = Effect("mineExplosion");
 		help.weaponA2 = Build.Prefab(mine);
 
-		// The laser is the help vehicle's own beam, a scene object that the demo switches on.
+		// The laser is the help vehicle's own beam, a scene object that the demo switches on; its
+		// capsule lies across the dummies' line.
 		help.weaponB1 = Build.Obj("laser", help.player);
 		help.weaponB1.transform.localPosition = new Vector3(0, 0, LaserLength / 2 - 5);
 		var beam = help.weaponB1.AddComponent<CapsuleCollider>();
 		beam.isTrigger = true;
 		beam.direction = 2;
 		beam.height = LaserLength;
+		beam.radius = LaserRadius;
 		help.weaponB1.AddComponent<WeaponLaser>();
 
 		var tesla = Build.Obj("WeaponTeslaShock");

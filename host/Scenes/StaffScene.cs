@@ -11,7 +11,12 @@ public static class StaffScene
 
 		var staff = Build.Script<StaffManager>("StaffManager");
 		staff.thanksTo = Build.Obj("thanksTo");
-		staff.thanksTo.AddComponent<TweenPosition>().enabled = false;
+		staff.thanksTo.transform.localPosition = new Vector3(0, -400, 0);
+		var scroll = staff.thanksTo.AddComponent<TweenPosition>();
+		scroll.from = staff.thanksTo.transform.localPosition;
+		scroll.to = new Vector3(0, 1200, 0);
+		scroll.duration = 30f;
+		scroll.enabled = false;
 		Build.Label("credits", staff.thanksTo, "THANKS TO");
 		Build.Button("TweenOn", staff);
 	}

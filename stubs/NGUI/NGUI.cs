@@ -21,7 +21,9 @@ public class UITexture : UIWidget
 
 public class UISlider : MonoBehaviour
 {
-	public float value;
+	float current;
+	/// <summary>Kept within 0 to 1, as NGUI keeps it.</summary>
+	public float value { get { return current; } set { current = Mathf.Clamp01(value); } }
 }
 
 public class UIButton : MonoBehaviour
@@ -42,21 +44,31 @@ public class UIJoystick : MonoBehaviour
 	public Vector2 position;
 }
 
-public class UITweener : MonoBehaviour { }
-public class TweenPosition : UITweener { }
+public class UITweener : MonoBehaviour
+{
+	public float duration = 1f;
+	float factor;
+
+	/// <summary>How far the tween has come (0 to 1) after this frame; at 1 it switches itself off. As
+	/// NGUI's tweens do by default, it ignores the time scale.</summary>
+	protected float Advance()
+	{
+		factor = duration > 0 ? Mathf.Clamp01(factor + Engine.FrameTime / duration) : 1f;
+		if (factor >= 1f) enabled = false;
+		return factor;
+	}
+}
+/// <summary>Moves its object from "from" to "to" over duration while enabled, then stops.</summary>
+public class TweenPosition : UITweener
+{
+	public Vector3 from, to;
+	void Update() { transform.localPosition = Vector3.Lerp(from, to, Advance()); }
+}
 public class TweenRotation : UITweener { }
 /// <summary>Scales its object from "from" to "to" over duration while enabled, then stops.</summary>
 public class TweenScale : UITweener
 {
 	public Vector3 from = Vector3.one, to = Vector3.one;
-	public float duration = 1f;
-	float factor;
-
-	void Update()
-	{
-		factor = duration > 0 ? Mathf.Clamp01(factor + Time.deltaTime / duration) : 1f;
-		transform.localScale = Vector3.Lerp(from, to, factor);
-		if (factor >= 1f) enabled = false;
-	}
+	void Update() { transform.localScale = Vector3.Lerp(from, to, Advance()); }
 }
 public class TweenAlpha : UITweener { }

@@ -173,13 +173,15 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Colliders are approximated as spheres around their centre; a box is tested as a box
-	/// against the other collider's sphere.</summary>
+	/// <summary>Colliders are approximated as spheres around their centre, a capsule as its radius around
+	/// the segment along its axis; a box is tested as a box against the other collider's sphere.</summary>
 	public abstract class Collider : Component
 	{
 		public bool enabled = true, isTrigger;
 		public Vector3 center;
 		internal abstract float Extent { get; }
+		/// <summary>From the centre to one end of the segment that the radius goes round; zero for a sphere.</summary>
+		internal virtual Vector3 HalfAxis { get { return Vector3.zero; } }
 		internal Vector3 WorldCenter { get { return transform.TransformPoint(center); } }
 		internal float WorldRadius
 		{
@@ -195,7 +197,15 @@ namespace UnityEngine
 	{
 		public float radius = 0.5f, height = 2f;
 		public int direction = 1;
-		internal override float Extent { get { return Mathf.Max(radius, height / 2f); } }
+		internal override float Extent { get { return radius; } }
+		internal override Vector3 HalfAxis
+		{
+			get
+			{
+				Vector3 axis = direction == 0 ? Vector3.right : direction == 1 ? Vector3.up : Vector3.forward;
+				return transform.TransformPoint(center + axis * Mathf.Max(0f, height / 2f - radius)) - WorldCenter;
+			}
+		}
 	}
 	public class BoxCollider : Collider
 	{
@@ -241,13 +251,15 @@ namespace UnityEngine
 			// Each collider's sphere once a frame: the pairs below only compare them.
 			var centers = colliders.Select(c => c.WorldCenter).ToArray();
 			var radii = colliders.Select(c => c.WorldRadius).ToArray();
+			var axes = colliders.Select(c => c.HalfAxis).ToArray();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
 					Collider a = colliders[i], b = colliders[j];
 					if (!a.isTrigger && !b.isTrigger) continue;
 					float r = radii[i] + radii[j];
-					if (a is BoxCollider || b is BoxCollider ? !Overlap(a, b) : (centers[i] - centers[j]).sqrMagnitude > r * r) continue;
+					if (a is BoxCollider || b is BoxCollider ? !Overlap(a, b)
+						: SegmentDistanceSq(centers[i] - axes[i], centers[i] + axes[i], centers[j] - axes[j], centers[j] + axes[j]) > r * r) continue;
 					if (ReferenceEquals(a.gameObject, b.gameObject)) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;
@@ -262,12 +274,33 @@ namespace UnityEngine
 			if (b is BoxCollider && !(a is BoxCollider)) { var t = a; a = b; b = t; }
 			if (a is BoxCollider box)
 			{
-				Vector3 p = box.transform.InverseTransformPoint(b.WorldCenter) - box.center, h = box.size * 0.5f;
+				// A capsule is taken at the point of its axis nearest the box's centre.
+				Vector3 c = b.WorldCenter, ax = b.HalfAxis;
+				if (ax != Vector3.zero) c += ax * Mathf.Clamp(Vector3.Dot(box.WorldCenter - c, ax) / ax.sqrMagnitude, -1f, 1f);
+				Vector3 p = box.transform.InverseTransformPoint(c) - box.center, h = box.size * 0.5f;
 				Vector3 q = new Vector3(Mathf.Clamp(p.x, -h.x, h.x), Mathf.Clamp(p.y, -h.y, h.y), Mathf.Clamp(p.z, -h.z, h.z));
-				return (box.transform.TransformPoint(q + box.center) - b.WorldCenter).sqrMagnitude <= b.WorldRadius * b.WorldRadius;
+				return (box.transform.TransformPoint(q + box.center) - c).sqrMagnitude <= b.WorldRadius * b.WorldRadius;
 			}
 			float r = a.WorldRadius + b.WorldRadius;
 			return (a.WorldCenter - b.WorldCenter).sqrMagnitude <= r * r;
+		}
+
+		/// <summary>The squared distance between the segments p1-q1 and p2-q2 (either may be a point).</summary>
+		static float SegmentDistanceSq(Vector3 p1, Vector3 q1, Vector3 p2, Vector3 q2)
+		{
+			Vector3 d1 = q1 - p1, d2 = q2 - p2, r = p1 - p2;
+			float a = Vector3.Dot(d1, d1), e = Vector3.Dot(d2, d2), f = Vector3.Dot(d2, r), c = Vector3.Dot(d1, r), s = 0f, t = 0f;
+			if (a <= 1e-6f) t = e <= 1e-6f ? 0f : Mathf.Clamp01(f / e);
+			else if (e <= 1e-6f) s = Mathf.Clamp01(-c / a);
+			else
+			{
+				float b = Vector3.Dot(d1, d2), denom = a * e - b * b;
+				s = denom > 1e-6f ? Mathf.Clamp01((b * f - c * e) / denom) : 0f;
+				t = (b * s + f) / e;
+				if (t < 0f) { t = 0f; s = Mathf.Clamp01(-c / a); }
+				else if (t > 1f) { t = 1f; s = Mathf.Clamp01((b - c) / a); }
+			}
+			return (p1 + d1 * s - (p2 + d2 * t)).sqrMagnitude;
 		}
 
 		static void Trigger(Collider self, Collider other)

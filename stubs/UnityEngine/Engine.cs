@@ -95,10 +95,11 @@ namespace UnityEngine
 			var actions = nextFrame.ToArray();
 			nextFrame.Clear();
 			foreach (var a in actions) Guard(a);
+			// Start runs before a behaviour's first physics step, and for what the physics step made, before its Update.
+			StartNew(Behaviours().ToArray());
 			Physics.Step();
 			var live = Behaviours().ToArray();
-			foreach (var mb in live)
-				if (!mb.started && Alive(mb)) { mb.started = true; Call(mb, "Start"); }
+			StartNew(live);
 			foreach (var mb in live) if (Alive(mb)) Call(mb, "Update");
 			RunInvokes();
 			RunCoroutines();
@@ -108,6 +109,12 @@ namespace UnityEngine
 			foreach (var mb in live) if (Alive(mb)) Call(mb, "OnGUI");
 			EndOfFrame();
 			Time.Advance();
+		}
+
+		static void StartNew(MonoBehaviour[] behaviours)
+		{
+			foreach (var mb in behaviours)
+				if (!mb.started && Alive(mb)) { mb.started = true; Call(mb, "Start"); }
 		}
 
 		/// <summary>Deferred destroys and a pending scene load, as at the end of a Unity frame.</summary>
