@@ -112,8 +112,9 @@ public class Point_Type
 		// and fading out, state 2 means fading back up to tempAlpha, and state 0 means normal
 		// angle-based alpha.
 		if(Physics.Raycast(glowPoint.transform.position, directionCamera, out hit, 300f)){
+			// The alpha to fade back up to is saved only when the point first becomes blocked.
+			if(hitCheck == 0) tempAlpha = GlowTexture.alpha;
 			hitCheck = 1;
-			tempAlpha = GlowTexture.alpha;
 		}else if(hitCheck == 1){
 			hitCheck = 2;
 		}

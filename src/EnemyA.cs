@@ -123,7 +123,7 @@ public class EnemyA : MonoBehaviour {
 	/// </summary>
 	void ApplyDamage(int _hp) {
 		hp -= _hp;
-		if (hp <= 0) {
+		if (hp <= 0 && hp + _hp > 0) {
 			Vector3 destoryPos = new Vector3(thisTransform.position.x, thisTransform.position.y + 3.0f, thisTransform.position.z);
 			gameManager.SendMessage("DisplayDestoryMark", destoryPos);
 			gameManager.SendMessage("CountKillEnemy", "enemyA");

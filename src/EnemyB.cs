@@ -73,7 +73,7 @@ public class EnemyB : MonoBehaviour {
     hp -= _hp;
     // Hits of 2000 or more use the silent explosion; the kill is counted the same as a normal
     // kill.
-    if(_hp > 1999) {
+    if(_hp > 1999 && hp + _hp > 0) {
       Vector3 effPosition = new Vector3(thisTransform.position.x, thisTransform.position.y + 0.5f, thisTransform.position.z);
       gameManager.SendMessage ("DisplayDestoryMark", effPosition);
       gameManager.SendMessage ("CountKillEnemy", "enemyB");
@@ -84,7 +84,7 @@ public class EnemyB : MonoBehaviour {
       }
       Destroy(gameObject);
 
-    } else if(hp <= 0) {
+    } else if(hp <= 0 && hp + _hp > 0) {
       Vector3 effPosition = new Vector3(thisTransform.position.x, thisTransform.position.y + 0.5f, thisTransform.position.z);
       gameManager.SendMessage ("DisplayDestoryMark", effPosition);
       gameManager.SendMessage ("CountKillEnemy", "enemyB");

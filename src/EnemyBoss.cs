@@ -67,7 +67,7 @@ public class EnemyBoss : MonoBehaviour {
 
   void CreateLaser() {
     // About 0 to 2π radians, so lasers can spawn anywhere on the circle around the boss.
-    float pos = Random.Range(0.0f, 7.28f);
+    float pos = Random.Range(0.0f, 6.28f);
     float px = Mathf.Cos (pos) * radiusLaserPos;
     float pz = Mathf.Sin (pos) * radiusLaserPos;
     Vector3 newPosition =  thisTransform.transform.position + new Vector3 (px, 0.0f, pz);
@@ -85,9 +85,8 @@ public class EnemyBoss : MonoBehaviour {
 
   void ApplyDamage(int _hp){
     hp -= _hp;
-    // Later hits after death run this block again, repeating clear score and invoking the delayed
-    // calls again.
-    if(hp <= 0) {
+    // Only the hit that takes hp to 0 or below clears; later hits after death skip this block.
+    if(hp <= 0 && hp + _hp > 0) {
       ratioLaser = 0.0f;
       gameObject.GetComponent<SphereCollider>().center = new Vector3(0.0f, 30.0f, 0.0f);
       effectExplosion.SetActive(true);

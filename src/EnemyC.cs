@@ -79,7 +79,7 @@ public class EnemyC : MonoBehaviour {
 
   void ApplyDamage(int _hp){
     hp -= _hp;
-    if(hp <= 0) {
+    if(hp <= 0 && hp + _hp > 0) {
       gameManager.SendMessage ("DisplayDestoryMark", thisTransform.position);
       gameManager.SendMessage ("CountKillEnemy", "enemyC");
       Instantiate(explosion, thisTransform.position + new Vector3(0.0f, 1.2f, 0.0f), thisTransform.rotation);

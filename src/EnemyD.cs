@@ -114,9 +114,9 @@ public class EnemyD : MonoBehaviour {
       Invoke ("ReturnMaterial", 0.3f);
     }
 
-    // Outside the startDamage check, so a turret whose hp is already 0 or less dies on any hit,
-    // even during setup.
-    if(hp <= 0) {
+    // Outside the startDamage check, so a turret whose hp is already 0 dies on any hit, even during
+    // setup; hits after the killing one skip this.
+    if(hp <= 0 && hp + _hp > 0) {
       Vector3 effPosition = new Vector3(thisTransform.position.x, thisTransform.position.y + 1.8f, thisTransform.position.z);
       gameManager.SendMessage ("DisplayDestoryMark", effPosition);
       gameManager.SendMessage ("CountKillEnemy", "enemyD");

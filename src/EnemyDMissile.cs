@@ -34,6 +34,8 @@ public class EnemyDMissile : MonoBehaviour {
 			gameObject.GetComponent<SphereCollider>().enabled = true;
 		}
 		targetObject=GameObject.FindGameObjectWithTag("Player");
+		Destroy (gameObject, destroyTime);
+		if (targetObject == null) return;
 		_halfSpeed = speed * 0.5f;
 		randomDirSpeed = Random.Range (0.3f, 0.6f);
 		_random = Random.Range (-1f, 1f);
@@ -46,7 +48,6 @@ public class EnemyDMissile : MonoBehaviour {
 		// Longer launch distance means a longer straight phase: at 150 units away it flies
 		// straight for 1 + 1.5 = 2.5 seconds.
 		timeFirstDir += distance * 0.01f;
-		Destroy (gameObject, destroyTime);
 	}
 
 	void Update(){

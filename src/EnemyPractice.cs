@@ -20,7 +20,7 @@ public class EnemyPractice : MonoBehaviour {
 	}
 	void ApplyDamage(int _hp){
 		hp -= _hp;
-		if (hp <= 0){
+		if (hp <= 0 && hp + _hp > 0){
 			Instantiate(explosion, thisTransform.position +  new Vector3(0, 1.2f, 0), thisTransform.rotation);
 			// The parent is destroyed, so this script must sit on a child of the target root.
 			Destroy(gameObject.transform.parent.gameObject );
@@ -35,7 +35,8 @@ public class EnemyPractice : MonoBehaviour {
 		}
 	}
 	void OnTriggerEnter(Collider Coll){
-		if (Coll.CompareTag("Player")){
+		if (Coll.CompareTag("Player") && hp > 0){
+			hp = 0;
 			Instantiate(explosion, thisTransform.position +  new Vector3(0f, 1.2f, 0f), thisTransform.rotation);
 	        Destroy(gameObject.transform.parent.gameObject);
 		     gameManager.SendMessage("InvokeEnemyPractice");

@@ -513,8 +513,8 @@ public class GameManager : MonoBehaviour {
     void CheckStatus() {
 
         //Refreash Time    
-        float min = Mathf.Floor(Time.timeSinceLevelLoad / 60);
-        float sec = Mathf.RoundToInt(Time.timeSinceLevelLoad % 60);
+        float min = Mathf.Floor(Mathf.RoundToInt(Time.timeSinceLevelLoad) / 60);
+        float sec = Mathf.RoundToInt(Time.timeSinceLevelLoad) % 60;
         labelPlayTime.text = string.Format("{0:00}", min) + ":" + string.Format("{0:00}", sec);
 
         //Check HP and stop game
@@ -648,7 +648,7 @@ public class GameManager : MonoBehaviour {
 
 	//HP Pannel Changed
     void CountHP(int _hp) {
-        // Damage is subtracted. CountHP(0) only redraws the panel and still plays the hit effect.
+        // Damage is subtracted. CountHP(0) only redraws the panel.
         countHP -= _hp;
         if (countHP <= 0) {
             labelHP.text = " 0";
@@ -661,9 +661,9 @@ public class GameManager : MonoBehaviour {
             float checkHp = (float)countHP / (float)startHP;
             gageHp.GetComponent<UISlider>().value = checkHp;
             AddDust((1 - checkHp) * 0.7f);
-            if (checkHp < 0.3f) { alertScreen.SetActive(true); }
+            alertScreen.SetActive(checkHp < 0.3f);
         }
-        EffectHit();
+        if (_hp > 0) EffectHit();
     }
 	
 	//Score Pannel Changed

@@ -26,20 +26,20 @@ public class HUDFrameLoop : MonoBehaviour {
 	{
 		// When a frame goes past either end it jumps to the other end, so the scroll works in both
 		// directions.
-		if(frameA.transform.position.y >= firstPosYb)
+		if(frameA.transform.position.y > firstPosYb)
 		{
 			frameA.transform.position = new Vector3(firstPosXa, posUnderY, 0);
 		}
-		else if(frameA.transform.position.y <= posUnderY)
+		else if(frameA.transform.position.y < posUnderY)
 		{
 			frameA.transform.position = new Vector3(firstPosXa, firstPosYb, 0);
 		}
 
-		if(frameB.transform.position.y >= firstPosYb)
+		if(frameB.transform.position.y > firstPosYb)
 		{
 			frameB.transform.position = new Vector3(firstPosXa, posUnderY, 0);
 		}
-		else if(frameB.transform.position.y <= posUnderY)
+		else if(frameB.transform.position.y < posUnderY)
 		{
 			frameB.transform.position = new Vector3(firstPosXa, firstPosYb, 0);
 		}

@@ -124,6 +124,8 @@ public class MissileBControl : MonoBehaviour {
 		if (ProjectDataControl.weaponC > 0){
 			gameObject.SetActive(true);
 			scanTime = Time.timeSinceLevelLoad + 0.5f;
+			// A new scan fills the targets from index 0, even if the last burst has not reset yet.
+			j = 0;
 			fireOn = "SCAN";
 			gameObject.transform.FindChild("Scan/Laser_scan").gameObject.SetActive(true);
 			gameObject.transform.FindChild("Scan/Laser_scan").animation.Play(scanClip);

@@ -205,6 +205,9 @@ public class RadarControl : MonoBehaviour
                     // 範囲外に存在するプレイヤー機のアロウの見方がわかるようにするための円を表示.
                     obj.transform.FindChild("OutRange").transform.localScale = Vector3.one;
                 }
+
+                // 生成したオブジェクトを次のマーキングまでに削除.
+                Destroy(obj, intervalTime);
             }
         }
     }

@@ -35,8 +35,8 @@ public class StartDisplay : MonoBehaviour
             // 0~360の範囲で一定間隔ずつ.
             for (int i = 0; i < 360; i += this.i)
             {
-                float x = (Mathf.Cos(i) * radius);
-                float y = (Mathf.Sin(i) * radius);
+                float x = (Mathf.Cos(i * Mathf.Deg2Rad) * radius);
+                float y = (Mathf.Sin(i * Mathf.Deg2Rad) * radius);
 
                 // 生成する位置を設定.
                 createPosition = new Vector3(x, y, 0);

@@ -49,9 +49,7 @@ public class WeaponLandmineMain : MonoBehaviour
             }
             else
             {
-                // The position comes from createPoint2 but the rotation from createPoint, so this
-                // first mine uses the other point's heading.
-                this.mine1 = (UnityEngine.Object.Instantiate(this.landminePrefab, this.createPoint2.position, this.createPoint.rotation) as GameObject);
+                this.mine1 = (UnityEngine.Object.Instantiate(this.landminePrefab, this.createPoint2.position, this.createPoint2.rotation) as GameObject);
                 this.mine1.transform.Rotate(Vector3.up, Random.Range(-3f, 3f), Space.Self);
                 base.StartCoroutine(this.LandomCreateR());
             }

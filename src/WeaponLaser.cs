@@ -37,11 +37,11 @@ public class WeaponLaser : MonoBehaviour
     private IEnumerator DestoryTime()
     {
         yield return new WaitForSeconds(this.destroyTime);
-        // While hits are still waiting, gives their delays an extra 0.6 s, which covers the
+        // While hits are still waiting, gives their delays an extra 0.7 s, which covers the
         // longest 0.7 s wait started just before.
         if (this.countColl > 0)
         {
-            yield return new WaitForSeconds(0.6f);
+            yield return new WaitForSeconds(0.7f);
             base.gameObject.SetActive(false);
         }
         else

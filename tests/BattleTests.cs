@@ -181,6 +181,9 @@ public class BattleTests : BattlePlay
 		Assert.True(Count("laser") + Count("bossLaserHit(Clone)") > 0);
 		Run("press OpenFire", "wait 1", "release OpenFire");
 		Assert.True(Number("labelScore") > 3000000);
+		float score = Number("labelScore");
+		boss.SendMessage("ApplyDamage", 100);
+		Assert.InRange(Number("labelScore") - score, 23, 33);
 		Assert.Equal(0, Count("EnemyB(Clone)"));
 		Assert.Contains("MISSION COMPLETE", Run("wait 14", "show"));
 		Assert.Contains("[scene] 6_result", Run("wait 4.5"));
@@ -346,6 +349,10 @@ public class BattleTests : BattlePlay
 		float aim = Find("GunAim").transform.localPosition.y;
 		Run("stick R 0 1", "press OpenFire", "wait 1", "release OpenFire", "stick R 0 0");
 		Assert.True(Find("GunAim").transform.localPosition.y > aim + 10);
+		// A frame standing at the top end stays there, frame after frame.
+		Assert.Equal(100f, Find("frameB").transform.position.y);
+		Run("wait 0.02");
+		Assert.Equal(100f, Find("frameB").transform.position.y);
 		Assert.DoesNotContain("advWeaponMsg", Run("stick L 0.1 1", "wait 25", "show"));
 		var p = Find("Player").transform;
 		Assert.Equal(p.eulerAngles.y.ToString(), Find("degreeCompass").GetComponent<UILabel>().text);

@@ -256,8 +256,6 @@ public static class BattleScene
 		radar.enemyBMark = Build.Prefab(Build.Label("radarMarkB", null, "B").gameObject);
 		var item = Build.Label("radarMarkItem", null, "ITEM").gameObject;
 		item.AddComponent<TweenScale>().enabled = false;
-		// The radar makes a new mark each interval; this one is gone before the next (its Start comes a frame late).
-		item.AddComponent<SelfDestroy>().destoryTime = radar.intervalTime - Engine.FrameTime;
 		Build.Obj("OutRange", item);
 		radar.reloadMark = Build.Prefab(item);
 
@@ -266,9 +264,10 @@ public static class BattleScene
 		aim.targetTransform = player.transform.Find("gunMountR/machinGunRy/machinGunRx/bulletStartPosR/aimPoint");
 		aim.moveH = Build.Obj("aimMoveH", rig);
 		aim.moveV = Build.Obj("aimMoveV", rig);
-		var frames = Build.Script<HUDFrameLoop>("HUDFrameLoop", rig);
-		frames.frameA = Build.Obj("frameA", rig);
-		frames.frameB = Build.Obj("frameB", rig);
+		// The scrolling frames stand still on the screen (in a fixed plane): the frame loop wraps world positions.
+		var frames = Build.Script<HUDFrameLoop>("HUDFrameLoop");
+		frames.frameA = Build.Obj("frameA", frames.gameObject);
+		frames.frameB = Build.Obj("frameB", frames.gameObject);
 		frames.frameB.transform.position = new Vector3(0, 100, 0);
 		Build.Script<UiStretch>("UiStretch", rig);
 		Build.Script<FpsCheck>("FpsCheck");
