@@ -7,9 +7,8 @@ public class AndroidBackButton : MonoBehaviour {
 
 	void Update () {
 	
-		// GetKey is true on every frame the key is held, so the message is sent each of those
-		// frames.
-		if(Input.GetKey(KeyCode.Escape))
+		// GetKeyDown is true only on the frame the key goes down, so the message is sent once a press.
+		if(Input.GetKeyDown(KeyCode.Escape))
 		{
 			// DontRequireReceiver keeps a missing method from raising an error.
 			recieveObject.SendMessage(sendMessage, SendMessageOptions.DontRequireReceiver);

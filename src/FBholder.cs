@@ -217,8 +217,8 @@ public class FBholder : MonoBehaviour {
          // Ranks are 1-based. The increment also moves the next row down.
          labelRank.text = (++RankNum).ToString();
          labelFriendName.text = rowUser["name"].ToString();
-         // "#,###" turns 1234567 into "1,234,567", but a score of 0 becomes an empty string.
-         labelFriendScore.text = "$ " + string.Format("{0:#,###}", rowScore["score"]);
+         // "#,##0" turns 1234567 into "1,234,567" and 0 into "0".
+         labelFriendScore.text = "$ " + string.Format("{0:#,##0}", rowScore["score"]);
 
          currentLV = 1;
          // The score arrives as an object. Convert.ToInt32 throws if it is outside the int range.

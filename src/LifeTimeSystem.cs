@@ -100,7 +100,8 @@ void Awake()
 			if(!emptyText)
 			{
 				// Countdown to the next life assumes a 10 minute interval; e.g. 3:20 elapsed shows
-				// "06:39".
+				// "06:39". A refill above has just saved oldDate, so the time is measured again.
+				difference = DateTime.Now.Subtract(oldDate);
 				countdownLife.text = string.Format("{0:D2}:{1:D2}", Mathf.Clamp (9-difference.Minutes, 0, 10), 59-difference.Seconds);
 			}
 		}

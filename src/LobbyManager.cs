@@ -162,7 +162,7 @@ public class LobbyManager : MonoBehaviour
 		string[] tempArray1 = stage.Split(new char[] {'&'});
 		ProjectDataControl.maxStageNum = Convert.ToInt16(tempArray1[0]);
 		ProjectDataControl.currentStageNum = Convert.ToInt16(tempArray1[0]);
-		ProjectDataControl.playTimeSum = Convert.ToInt16(tempArray1[1]);
+		ProjectDataControl.playTimeSum = Convert.ToInt32(tempArray1[1]);
 		ProjectDataControl.killSumEnemyAAll = Convert.ToInt32(tempArray1[2]);
 		ProjectDataControl.killSumEnemyBAll = Convert.ToInt32(tempArray1[3]);
 		ProjectDataControl.killSumEnemyCAll = Convert.ToInt32(tempArray1[4]);
@@ -351,8 +351,8 @@ public class LobbyManager : MonoBehaviour
 	//== popup 
 	public void PopupQuitOpen()
 	{	
-		// quitPopupToggle is flipped only after the open or close wait ends, so taps during an
-		// animation are ignored.
+		// quitPopupToggle is set only after the open wait ends and cleared after the close wait, so
+		// taps of the other button during an animation are ignored.
 		if(!quitPopupToggle)
 		{
 			popupMain.SetActive(true);
@@ -467,43 +467,43 @@ public class LobbyManager : MonoBehaviour
 	
 	/// <summary>
 	/// Odd types finish an open: after diplayTime the matching contents appear. Even types finish a
-	/// close: after aniFinishTime the popup is hidden. Each flips quitPopupToggle once.
+	/// close: after aniFinishTime the popup is hidden. Opens set quitPopupToggle, closes clear it.
 	/// </summary>
 	IEnumerator popupWaitSec(int _type) {
 		switch (_type) {
 		case 1:
 			yield return new WaitForSeconds(diplayTime);
-			quitPopupToggle = !quitPopupToggle;
+			quitPopupToggle = true;
 			popupMain.transform.FindChild("Contents_Quit").active = true;
 			break;
 			
 		case 2:
 			yield return new WaitForSeconds(aniFinishTime);
-			quitPopupToggle = !quitPopupToggle;
+			quitPopupToggle = false;
 			popupMain.SetActive(false);
 			break;
 			
 		case 3:
 			yield return new WaitForSeconds(diplayTime);
-			quitPopupToggle = !quitPopupToggle;
+			quitPopupToggle = true;
 			popupMain.transform.FindChild("Contents_Option").active = true;
 			break;
 		
 		case 4:
 			yield return new WaitForSeconds(aniFinishTime);
-			quitPopupToggle = !quitPopupToggle;
+			quitPopupToggle = false;
 			popupMain.SetActive(false);
 			break;
 
         case 5:
             yield return new WaitForSeconds(diplayTime);
-            quitPopupToggle = !quitPopupToggle;
+            quitPopupToggle = true;
             popupMain.transform.FindChild("Contents_ClearBoss").active = true;
             break;
 
         case 6:
             yield return new WaitForSeconds(aniFinishTime);
-            quitPopupToggle = !quitPopupToggle;
+            quitPopupToggle = false;
             popupMain.SetActive(false);
             break;
 		}

@@ -25,8 +25,8 @@ public class RankingManager : MonoBehaviour {
 	}
 	
 	public void PopupResetOpen(){
-		// The toggle flips only after the delay in popupWaitSec, so while the animation plays open
-		// and close both do nothing.
+		// The toggle is set (open) or cleared (closed) only after the delay in popupWaitSec, so while
+		// the animation plays the other button does nothing.
 		if(!resetPopupToggle){
 			popupMain.SetActive(true);
 			alertObject.SetActive(true);
@@ -68,11 +68,11 @@ public class RankingManager : MonoBehaviour {
 	IEnumerator popupWaitSec(int _type){
 		if(_type == 1){
 			yield return new WaitForSeconds(diplayTime);
-			resetPopupToggle = !resetPopupToggle;
+			resetPopupToggle = true;
 			popupMain.transform.FindChild("Contents_Reset").active = true;
 		}else if(_type == 2){
 			yield return new WaitForSeconds(aniFinishTime);
-			resetPopupToggle = !resetPopupToggle;
+			resetPopupToggle = false;
 			popupMain.SetActive(false);
 		}else if(_type == 3){
 			yield return new WaitForSeconds(1f);
@@ -81,7 +81,7 @@ public class RankingManager : MonoBehaviour {
 			Application.Quit();
 		}else if(_type == 4){
 			yield return new WaitForSeconds(diplayTime);
-			resetPopupToggle = !resetPopupToggle;
+			resetPopupToggle = true;
 			popupMain.transform.FindChild("Contents_Logout").active = true;
 		}else if(_type == 5){
 			yield return new WaitForSeconds(1f);

@@ -88,9 +88,9 @@ public class ResultManager : MonoBehaviour {
 		labelScoreSum.text = "$ " + ProjectDataControl.scoreSumAll;
 		// The stage number is 1-based, so stage 1 reads _bTime[0].
 		battleTime.text = ProjectDataControl._bTime [ProjectDataControl.currentStageNum - 1];
-		float showPlayTime_m = Mathf.Floor (ProjectDataControl.playTime / 60);
+		float showPlayTime_m = Mathf.Floor (Mathf.RoundToInt (ProjectDataControl.playTime) / 60);
 		// Example: 1288 seconds shows as 21:28.
-		float showPlayTime_s = Mathf.RoundToInt (ProjectDataControl.playTime % 60);
+		float showPlayTime_s = Mathf.RoundToInt (ProjectDataControl.playTime) % 60;
 		//플레이타임 1288초   21:28
 		labelPlayTime.text = "PLAY TIME: " + string.Format ("{0:00}", showPlayTime_m) + ":" + string.Format ("{0:00}", showPlayTime_s);
 

@@ -58,6 +58,8 @@ public class TrackingOject : MonoBehaviour
 			if(distance < 0.08f)
 			{
 				Hit();
+				// One hit only: the face comes back 0.18 s later, before the destroy at 0.2 s.
+				trackingOn = false;
 
                 explosion.SetActive(true);
                 Destroy(gameObject, 0.2f);

@@ -219,11 +219,11 @@ public class UgradeManager : MonoBehaviour {
 		yield return new WaitForSeconds(0.2f);
 		scoreTotal.text = string.Empty;
 		yield return new WaitForSeconds(0.2f);
-		scoreTotal.text = "$ " + scoreSum.ToString();
+		scoreTotal.text = "$ " + scoreSum.ToString("n0");
 		yield return new WaitForSeconds(0.2f);
 		scoreTotal.text = string.Empty;
 		yield return new WaitForSeconds(0.2f);
-		scoreTotal.text = "$ " + scoreSum.ToString();
+		scoreTotal.text = "$ " + scoreSum.ToString("n0");
 	}
 	
 	//player change start
@@ -444,19 +444,19 @@ public class UgradeManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Type 1 finishes opening and type 2 finishes closing; each flips the toggle only after its
-	/// wait.
+	/// Type 1 finishes opening and sets the toggle, type 2 finishes closing and clears it, each only
+	/// after its wait.
 	/// </summary>
 	IEnumerator popupWaitSec(int _type) {
 		if(_type == 1) {
 			yield return new WaitForSeconds(displayTime);
-			quitPopupToggle = !quitPopupToggle;
+			quitPopupToggle = true;
 			popupConfirm.transform.FindChild("Contents_Weapons/Button_Yes").gameObject.SetActive(true);
 			popupConfirm.transform.FindChild("Contents_Weapons/Button_No").gameObject.SetActive(true);
 			popupConfirm.transform.FindChild("Contents_Weapons").active = true;
 		} else if(_type == 2) {
 			yield return new WaitForSeconds(aniFinishTime);
-			quitPopupToggle = !quitPopupToggle;
+			quitPopupToggle = false;
 			popupConfirm.SetActive(false);
 		}
 	}

@@ -106,6 +106,8 @@ public class InformationTests : Play
 		for (int i = 0; i < 300 && !demo.playerSadIcon.activeSelf; i++) Run("wait 0.02");
 		Assert.True(demo.playerSadIcon.activeSelf);
 		Assert.True(shots() > 0);
+		Run("wait 0.25");
+		Assert.True(demo.playerIcon.activeSelf);
 
 		Run("click EnemyRight", "wait 1.5");
 		Assert.Equal(0, shots());

@@ -20,7 +20,7 @@ public class LobbyTests : Play
 	[Fact]
 	public void ShowsSavedProgress()
 	{
-		Lobby(() => { Secure("9", "12345"); Secure("10", "3&100&4&5&6&7"); });
+		Lobby(() => { Secure("9", "12345"); Secure("10", "3&40000&4&5&6&7"); });
 		var early = Run("show");
 		var shown = Run("wait 0.6", "show");
 		Assert.Contains("label labelDifficulty: \n", early);
@@ -104,6 +104,8 @@ public class LobbyTests : Play
 		var shown = Run("click PopupOptionOpen", "wait 2.1", "key escape down", "key escape up", "wait 2.1", "show");
 		Assert.DoesNotContain("PopupQuitClose", shown);
 		Assert.Contains("button PopupOptionClose", shown);
+		Run("click PopupOptionClose", "wait 2.1", "click PopupQuitOpen", "click PopupQuitOpen", "wait 2.1");
+		Assert.DoesNotContain("PopupQuitClose", Run("click PopupQuitClose", "wait 2.1", "show"));
 	}
 
 	[Fact]

@@ -37,6 +37,8 @@ public class RankingTests : Play
 		Assert.NotNull(Find("popupMain"));
 		Run("wait 1.6");
 		Assert.Null(Find("popupMain"));
+		Run("click PopupResetOpen", "click PopupResetOpen", "wait 1.6", "click PopupResetClose", "wait 1.6");
+		Assert.Null(Find("popupMain"));
 
 		shown = Run("click PopupResetOpen", "wait 1.6", "click ResetAllData");
 		Assert.Contains("Deleted PlayerPrefs Data!", shown);

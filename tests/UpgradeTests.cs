@@ -94,6 +94,7 @@ public class UpgradeTests : Play
 		Assert.Contains("label scoreTotal: $ 10,000", shown);
 		Assert.Contains("slider gageMissilePower: 0.50", shown);
 		Assert.Equal("100&1800&100&12", Secure("71"));
+		Assert.DoesNotContain("popupMessage", Run("click upgradeMissPower", "click upgradeMissPower", "wait 1.6", "click PopupAniClose", "wait 1.6", "show"));
 	}
 
 	[Theory]

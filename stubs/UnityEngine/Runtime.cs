@@ -133,16 +133,19 @@ namespace UnityEngine
 	{
 		static Touch[] touches = new Touch[0];
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+		static readonly Dictionary<KeyCode, int> pressedInFrame = new Dictionary<KeyCode, int>();
 
-		internal static void Reset() { touches = new Touch[0]; held.Clear(); }
+		internal static void Reset() { touches = new Touch[0]; held.Clear(); pressedInFrame.Clear(); }
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
+		/// <summary>True only in the frame that the key went down.</summary>
+		public static bool GetKeyDown(KeyCode key) { return held.Contains(key) && pressedInFrame[key] == Time.frameCount; }
 
 		/// <summary>Host: the touches that the next frame sees.</summary>
 		public static void SetTouches(params Touch[] now) { touches = now; }
 		/// <summary>Host: holds or lets go of a key.</summary>
-		public static void SetKey(KeyCode key, bool down) { if (down) held.Add(key); else held.Remove(key); }
+		public static void SetKey(KeyCode key, bool down) { if (!down) held.Remove(key); else if (held.Add(key)) pressedInFrame[key] = Time.frameCount; }
 	}
 
 	public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }
