@@ -10,9 +10,9 @@ public class AnimationDelay : MonoBehaviour {
 		StartCoroutine(WaitSecAni(delayAniTime));
 	}
 
-	IEnumerator WaitSecAni(float k)
+	IEnumerator WaitSecAni(float seconds)
 	{
-		yield return new WaitForSeconds(k);
+		yield return new WaitForSeconds(seconds);
 		// The speed is reset to 1 in case the clip was set up paused or slowed.
 		transform.animation["Take 001"].speed = 1.0f;
 		transform.animation.Play("Take 001");

@@ -55,7 +55,7 @@ public class Point_Type
 
 	public void UpdateValue(GameObject mainCamera, float screenHalfW, float screenHalfH, float ratioWH, bool isCollide) {
 		
-		float fieldOfViewPos = mainCamera.camera.fieldOfView * 0.02f; 
+		float fovFactor = mainCamera.camera.fieldOfView * 0.02f; 
 
 		directionCamera = mainCamera.transform.position - glowPoint.transform.position;
 		float distCam = directionCamera.magnitude * distanceFactor;
@@ -83,8 +83,8 @@ public class Point_Type
 		if(useDistance){
 			// Size shrinks with distance. With fov 50 the fov term is 1.0, so at distance 20
 			// (distCam 2) the size is halved.
-			clonePointGlow.transform.localScale = new Vector3(sizeX / (distCam*fieldOfViewPos),
-			                                          sizeY / (distCam*fieldOfViewPos), 0f);
+			clonePointGlow.transform.localScale = new Vector3(sizeX / (distCam*fovFactor),
+			                                          sizeY / (distCam*fovFactor), 0f);
 		}else{
 			clonePointGlow.transform.localScale = new Vector3(sizeX, sizeY, 0f);
 		}

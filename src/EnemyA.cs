@@ -109,11 +109,11 @@ public class EnemyA : MonoBehaviour {
 		// Chance per frame is fireRatio*ratio/2400; close-range firing uses ratio 2, doubling it.
 		if (Random.Range(0.0f, 2400f) < fireRatio * _ratio) {
 			if (Random.Range(-1f, 1f) < 0f) {
-				Object missileClone = Instantiate(missileObj, missilePosL.position, missilePosL.rotation);
-				Object fireClone = Instantiate(fireObj, missilePosL.position, missilePosL.rotation);
+				Instantiate(missileObj, missilePosL.position, missilePosL.rotation);
+				Instantiate(fireObj, missilePosL.position, missilePosL.rotation);
 			} else {
-				Object missileClone2 = Instantiate(missileObj, missilePosR.position, missilePosR.rotation);
-				Object fireClone2 = Instantiate(fireObj, missilePosR.position, missilePosR.rotation);
+				Instantiate(missileObj, missilePosR.position, missilePosR.rotation);
+				Instantiate(fireObj, missilePosR.position, missilePosR.rotation);
 			}
 		}
 	}
@@ -121,15 +121,15 @@ public class EnemyA : MonoBehaviour {
 	/// <summary>
 	/// The damage tint still runs after a lethal hit, on an object already queued for destruction.
 	/// </summary>
-	void ApplyDamage(int _hp) {
-		hp -= _hp;
-		if (hp <= 0 && hp + _hp > 0) {
+	void ApplyDamage(int damage) {
+		hp -= damage;
+		if (hp <= 0 && hp + damage > 0) {
 			Vector3 destoryPos = new Vector3(thisTransform.position.x, thisTransform.position.y + 3.0f, thisTransform.position.z);
 			gameManager.SendMessage("DisplayDestoryMark", destoryPos);
 			gameManager.SendMessage("CountKillEnemy", "enemyA");
 		    
-			Object destoryObjectClone = Instantiate(destoryObject, thisTransform.position, thisTransform.rotation);
-			Object explosionClone = Instantiate(explosion, thisTransform.position + new Vector3(0f, 2.2f, 0f), thisTransform.rotation);
+			Instantiate(destoryObject, thisTransform.position, thisTransform.rotation);
+			Instantiate(explosion, thisTransform.position + new Vector3(0f, 2.2f, 0f), thisTransform.rotation);
 			
 			if (ProjectDataControl.nightMode) {
 				Object effNightClone = Instantiate(effNight, new Vector3(thisTransform.position.x, 0.01f, thisTransform.position.z), thisTransform.rotation);
@@ -158,8 +158,8 @@ public class EnemyA : MonoBehaviour {
 		attackRange += v * v;
 	}
 	
-	IEnumerator WaitSecAni (float k) {
-		yield return new WaitForSeconds(k);
+	IEnumerator WaitSecAni (float seconds) {
+		yield return new WaitForSeconds(seconds);
 		animationObject.animation["forward"].speed = speed * 0.4f;
 		animationObject.animation.Play("forward");
 		StopCoroutine("WaitSecAni");
@@ -169,8 +169,8 @@ public class EnemyA : MonoBehaviour {
 		if (Coll.CompareTag("Player")) {
 			// Touching the player deals damagePower and the enemy blows itself up.
 			Coll.gameObject.SendMessage("PlayerApplyDamage", damagePower);
-			Object explosionClone = Instantiate(explosion, thisTransform.position + new Vector3(0f, 2.2f, 0f), thisTransform.rotation);
-			Object explosionClone2 = Instantiate(explosion, thisTransform.position + new Vector3(Random.Range(-1.5f, 1.5f), 2f, Random.Range(-1.5f, 1.5f)), thisTransform.rotation);
+			Instantiate(explosion, thisTransform.position + new Vector3(0f, 2.2f, 0f), thisTransform.rotation);
+			Instantiate(explosion, thisTransform.position + new Vector3(Random.Range(-1.5f, 1.5f), 2f, Random.Range(-1.5f, 1.5f)), thisTransform.rotation);
 			Destroy(gameObject);
 		}
     }

@@ -54,8 +54,8 @@ public class EnemyB : MonoBehaviour {
   /// Delays the animation by a random start time so a group doesn't move in step; playback follows
   /// move speed.
   /// </summary>
-  IEnumerator WaitSec(float k){
-    yield return new WaitForSeconds(k);
+  IEnumerator WaitSec(float seconds){
+    yield return new WaitForSeconds(seconds);
     transform.GetComponent<Animator>().enabled = true;
     transform.GetComponent<Animator>().speed = speed*0.1f;
     StopCoroutine("WaitSec");
@@ -69,11 +69,11 @@ public class EnemyB : MonoBehaviour {
     transform.Translate (Vector3.forward * -speed * Time.deltaTime);
   }
 
-  void ApplyDamage(int _hp){
-    hp -= _hp;
+  void ApplyDamage(int damage){
+    hp -= damage;
     // Hits of 2000 or more use the silent explosion; the kill is counted the same as a normal
     // kill.
-    if(_hp > 1999 && hp + _hp > 0) {
+    if(damage > 1999 && hp + damage > 0) {
       Vector3 effPosition = new Vector3(thisTransform.position.x, thisTransform.position.y + 0.5f, thisTransform.position.z);
       gameManager.SendMessage ("DisplayDestoryMark", effPosition);
       gameManager.SendMessage ("CountKillEnemy", "enemyB");
@@ -84,7 +84,7 @@ public class EnemyB : MonoBehaviour {
       }
       Destroy(gameObject);
 
-    } else if(hp <= 0 && hp + _hp > 0) {
+    } else if(hp <= 0 && hp + damage > 0) {
       Vector3 effPosition = new Vector3(thisTransform.position.x, thisTransform.position.y + 0.5f, thisTransform.position.z);
       gameManager.SendMessage ("DisplayDestoryMark", effPosition);
       gameManager.SendMessage ("CountKillEnemy", "enemyB");

@@ -67,9 +67,9 @@ public class EnemyBoss : MonoBehaviour {
 
   void CreateLaser() {
     // About 0 to 2π radians, so lasers can spawn anywhere on the circle around the boss.
-    float pos = Random.Range(0.0f, 6.28f);
-    float px = Mathf.Cos (pos) * radiusLaserPos;
-    float pz = Mathf.Sin (pos) * radiusLaserPos;
+    float angle = Random.Range(0.0f, 6.28f);
+    float px = Mathf.Cos (angle) * radiusLaserPos;
+    float pz = Mathf.Sin (angle) * radiusLaserPos;
     Vector3 newPosition =  thisTransform.transform.position + new Vector3 (px, 0.0f, pz);
 
     float distanceToPlayer = (player.transform.position - thisTransform.position).magnitude - 10.0f;
@@ -83,10 +83,10 @@ public class EnemyBoss : MonoBehaviour {
     }
   }
 
-  void ApplyDamage(int _hp){
-    hp -= _hp;
+  void ApplyDamage(int damage){
+    hp -= damage;
     // Only the hit that takes hp to 0 or below clears; later hits after death skip this block.
-    if(hp <= 0 && hp + _hp > 0) {
+    if(hp <= 0 && hp + damage > 0) {
       ratioLaser = 0.0f;
       gameObject.GetComponent<SphereCollider>().center = new Vector3(0.0f, 30.0f, 0.0f);
       effectExplosion.SetActive(true);

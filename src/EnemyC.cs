@@ -77,14 +77,14 @@ public class EnemyC : MonoBehaviour {
     }
   }
 
-  void ApplyDamage(int _hp){
-    hp -= _hp;
-    if(hp <= 0 && hp + _hp > 0) {
+  void ApplyDamage(int damage){
+    hp -= damage;
+    if(hp <= 0 && hp + damage > 0) {
       gameManager.SendMessage ("DisplayDestoryMark", thisTransform.position);
       gameManager.SendMessage ("CountKillEnemy", "enemyC");
       Instantiate(explosion, thisTransform.position + new Vector3(0.0f, 1.2f, 0.0f), thisTransform.rotation);
-      GameObject fallObjectPrefab = Instantiate(fallObject, thisTransform.position, Quaternion.Euler(0.0f,Random.Range(0.0f,360.0f),0.0f))as GameObject;
-      Destroy(fallObjectPrefab, 1.5f);
+      GameObject fallObjectClone = Instantiate(fallObject, thisTransform.position, Quaternion.Euler(0.0f,Random.Range(0.0f,360.0f),0.0f))as GameObject;
+      Destroy(fallObjectClone, 1.5f);
       Destroy(gameObject);
     }
     // Also runs on the killing hit; the Invoke on the destroyed object is dropped.

@@ -24,9 +24,9 @@ public class EnemyCbullet : MonoBehaviour {
   void Update(){
     if (thisTransform.position.y < 0.2f) {
       if (ProjectDataControl.nightMode) {
-	GameObject effect = Instantiate (explosion3, new Vector3 (thisTransform.position.x, 0.1f, thisTransform.position.z), Quaternion.identity)as GameObject; 
+	Instantiate (explosion3, new Vector3 (thisTransform.position.x, 0.1f, thisTransform.position.z), Quaternion.identity); 
       } else {
-	GameObject effect = Instantiate (explosion2, new Vector3 (thisTransform.position.x, 0.1f, thisTransform.position.z), Quaternion.identity)as GameObject; 
+	Instantiate (explosion2, new Vector3 (thisTransform.position.x, 0.1f, thisTransform.position.z), Quaternion.identity); 
       }
 
       Destroy(gameObject);

@@ -100,15 +100,15 @@ public class EnemyD : MonoBehaviour {
 	Vector3 missilePos = new Vector3(objectBody.transform.position.x + Random.Range(-0.4f, 0.4f),
 	    objectBody.transform.position.y + Random.Range(-0.4f, 0.4f), 
 	    objectBody.transform.position.z + Random.Range(-0.4f, 0.4f));
-	GameObject missile_clone = Instantiate (missileD, missilePos, objectBody.transform.rotation) as GameObject;  
+	Instantiate (missileD, missilePos, objectBody.transform.rotation);  
       }
 
     }
   }
 
-  void ApplyDamage(int _hp){
+  void ApplyDamage(int damage){
     if (startDamage == true) {
-      hp -= _hp;
+      hp -= damage;
       DamageMaterial ();
       Instantiate(explosionSmall, thisTransform.position + new Vector3(0.0f, 1.2f, 0.0f), thisTransform.rotation);
       Invoke ("ReturnMaterial", 0.3f);
@@ -116,11 +116,11 @@ public class EnemyD : MonoBehaviour {
 
     // Outside the startDamage check, so a turret whose hp is already 0 dies on any hit, even during
     // setup; hits after the killing one skip this.
-    if(hp <= 0 && hp + _hp > 0) {
+    if(hp <= 0 && hp + damage > 0) {
       Vector3 effPosition = new Vector3(thisTransform.position.x, thisTransform.position.y + 1.8f, thisTransform.position.z);
       gameManager.SendMessage ("DisplayDestoryMark", effPosition);
       gameManager.SendMessage ("CountKillEnemy", "enemyD");
-      GameObject explosion_clone = Instantiate (explosion, thisTransform.position + new Vector3(0.0f, 1.2f, 0.0f), thisTransform.rotation)as GameObject; 
+      Instantiate (explosion, thisTransform.position + new Vector3(0.0f, 1.2f, 0.0f), thisTransform.rotation); 
       holePlane.GetComponent<AlphaChange>().enabled = true;
       if (ProjectDataControl.nightMode) {
 	GameObject effect = Instantiate (effNight, new Vector3 (thisTransform.position.x, 0.01f, thisTransform.position.z), thisTransform.rotation)as GameObject; 

@@ -42,8 +42,8 @@ public class EnemyDMissile : MonoBehaviour {
 		// Aim point is offset upward and sideways from the player's pivot, so each missile homes
 		// on a slightly different spot.
 		randomPos = new Vector3(Random.Range (-0.5f, 0.5f), Random.Range (1.7f, 2.7f), Random.Range (-0.5f, 0.5f));
-		Vector3 vectorx = targetObject.transform.position + randomPos;
-		direction = vectorx - thisTransform.position;
+		Vector3 aimPoint = targetObject.transform.position + randomPos;
+		direction = aimPoint - thisTransform.position;
 		distance = direction.magnitude;
 		// Longer launch distance means a longer straight phase: at 150 units away it flies
 		// straight for 1 + 1.5 = 2.5 seconds.
@@ -53,8 +53,8 @@ public class EnemyDMissile : MonoBehaviour {
 	void Update(){
 
 		if (targetObject != null){
-			Vector3 vectorx = targetObject.transform.position + randomPos;
-			direction = vectorx - thisTransform.position;
+			Vector3 aimPoint = targetObject.transform.position + randomPos;
+			direction = aimPoint - thisTransform.position;
 			distance = direction.magnitude;
 			// Counts down the straight-flight phase; homing only starts once it reaches zero.
 			if ((timeFirstDir -= Time.deltaTime) > 0f){

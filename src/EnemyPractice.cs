@@ -18,9 +18,9 @@ public class EnemyPractice : MonoBehaviour {
 	void Start () {
 		gameManager = GameObject.FindGameObjectWithTag("GameController");
 	}
-	void ApplyDamage(int _hp){
-		hp -= _hp;
-		if (hp <= 0 && hp + _hp > 0){
+	void ApplyDamage(int damage){
+		hp -= damage;
+		if (hp <= 0 && hp + damage > 0){
 			Instantiate(explosion, thisTransform.position +  new Vector3(0, 1.2f, 0), thisTransform.rotation);
 			// The parent is destroyed, so this script must sit on a child of the target root.
 			Destroy(gameObject.transform.parent.gameObject );

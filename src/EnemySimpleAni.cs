@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Small 2D demo for the selected enemy type, started by the EnemyType message; stopAni being true
-/// means the demo is running.
+/// Small 2D demo for the selected enemy type, started by the EnemyType message; aniRunning is
+/// true while the demo is running.
 /// </summary>
 public class EnemySimpleAni : MonoBehaviour {
 
@@ -14,7 +14,7 @@ public class EnemySimpleAni : MonoBehaviour {
 	public GameObject explosionIcon;
 	public GameObject questionMark;
 	int enemyType;
-	bool stopAni;
+	bool aniRunning;
 	int directionX = 1;
 	int directionY = 1;
 
@@ -29,7 +29,7 @@ public class EnemySimpleAni : MonoBehaviour {
 	
 	void Update () 
 	{
-		if(stopAni)
+		if(aniRunning)
 		{
 			switch(enemyType)
 			{
@@ -39,12 +39,12 @@ public class EnemySimpleAni : MonoBehaviour {
 				// Type 0 walks left at 100 units/s and explodes within 30 units of the player,
 				// then restarts the demo 0.5 s later.
 				enemyIcon.transform.localPosition -= new Vector3(Time.deltaTime * 100, 0, 0);
-				float loc0 = enemyIcon.transform.localPosition.x - playerIcon.transform.localPosition.x;
-				if(Mathf.Abs(loc0) < 30)
+				float enemyOffsetX = enemyIcon.transform.localPosition.x - playerIcon.transform.localPosition.x;
+				if(Mathf.Abs(enemyOffsetX) < 30)
 				{
 					// Cleared before the restart is scheduled, so the explosion is not triggered
 					// again on later frames.
-					stopAni = false;
+					aniRunning = false;
 					enemyIcon.SetActive(false);
 					explosionIcon.transform.localPosition = enemyIcon.transform.localPosition;
 					explosionIcon.SetActive(true);
@@ -79,8 +79,8 @@ public class EnemySimpleAni : MonoBehaviour {
 				else
 				{
 					bulletIcon.transform.localPosition -= new Vector3(Time.deltaTime * 150, 0, 0);
-					float loc1 = bulletIcon.transform.localPosition.x - playerIcon.transform.localPosition.x;
-					if(Mathf.Abs(loc1) < 20)
+					float bulletOffsetX = bulletIcon.transform.localPosition.x - playerIcon.transform.localPosition.x;
+					if(Mathf.Abs(bulletOffsetX) < 20)
 					{
 						bulletIcon.SetActive(false);
 						explosionIcon.transform.localPosition = bulletIcon.transform.localPosition;
@@ -124,8 +124,8 @@ public class EnemySimpleAni : MonoBehaviour {
 				{
 					// Slants down-left; only the x distance to the player is checked for a hit.
 					bulletIcon.transform.localPosition -= new Vector3(Time.deltaTime * 200, Time.deltaTime * 60, 0);
-					float loc1 = bulletIcon.transform.localPosition.x - playerIcon.transform.localPosition.x;
-					if(Mathf.Abs(loc1) < 20)
+					float bulletOffsetX = bulletIcon.transform.localPosition.x - playerIcon.transform.localPosition.x;
+					if(Mathf.Abs(bulletOffsetX) < 20)
 					{
 						bulletIcon.SetActive(false);
 						explosionIcon.transform.localPosition = bulletIcon.transform.localPosition;
@@ -168,7 +168,7 @@ public class EnemySimpleAni : MonoBehaviour {
 				}
 				else
 				{
-					stopAni = false;
+					aniRunning = false;
 				}
 
 				break;
@@ -208,7 +208,7 @@ public class EnemySimpleAni : MonoBehaviour {
 		{
 		case 0:
 			ReturnPlayerFace();
-			stopAni = true;
+			aniRunning = true;
 			bulletIcon.SetActive(false);
 			enemyIcon.SetActive(true);
 			questionMark.SetActive(false);
@@ -216,7 +216,7 @@ public class EnemySimpleAni : MonoBehaviour {
 			break;
 		case 1:
 			ReturnPlayerFace();
-			stopAni = true;
+			aniRunning = true;
 			bulletIcon.SetActive(false);
 			enemyIcon.SetActive(true);
 			questionMark.SetActive(false);
@@ -224,7 +224,7 @@ public class EnemySimpleAni : MonoBehaviour {
 			break;
 		case 2:
 			ReturnPlayerFace();
-			stopAni = true;
+			aniRunning = true;
 			bulletIcon.SetActive(false);
 			enemyIcon.SetActive(true);
 			questionMark.SetActive(false);
@@ -232,7 +232,7 @@ public class EnemySimpleAni : MonoBehaviour {
 			break;
 		case 3:
 			ReturnPlayerFace();
-			stopAni = true;
+			aniRunning = true;
 			bulletIcon.SetActive(false);
 			enemyIcon.SetActive(true);
 			questionMark.SetActive(false);
@@ -240,7 +240,7 @@ public class EnemySimpleAni : MonoBehaviour {
 			break;
 		case 4:
 			ReturnPlayerFace();
-			stopAni = true;
+			aniRunning = true;
 			bulletIcon.SetActive(false);
 			enemyIcon.SetActive(false);
 			questionMark.SetActive(true);

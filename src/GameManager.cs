@@ -325,20 +325,20 @@ public class GameManager : MonoBehaviour {
                 switch (enemyType[createIndex]) {
                     case "a":
 			    		TempCreatePosition(130);
-						GameObject objA = (GameObject)Instantiate(enemyA, tempCreatePosition, Quaternion.identity);
+						Instantiate(enemyA, tempCreatePosition, Quaternion.identity);
 						break;
 					case "b":
 						TempCreatePosition(130);
-						GameObject objB = (GameObject)Instantiate(enemyB, tempCreatePosition, Quaternion.identity);
+						Instantiate(enemyB, tempCreatePosition, Quaternion.identity);
 						break;
                     case "c":
                         TempCreatePosition(130);
                         tempCreatePosition += new Vector3(0, Random.Range(8f, 10f), 0);
-                        GameObject objC = (GameObject)Instantiate(enemyC, tempCreatePosition, Quaternion.identity);
+                        Instantiate(enemyC, tempCreatePosition, Quaternion.identity);
 						break;
                     case "d":
                         TempCreatePosition(32);
-                        GameObject objD = (GameObject)Instantiate(enemyD, tempCreatePosition, Quaternion.identity);
+                        Instantiate(enemyD, tempCreatePosition, Quaternion.identity);
 						break;
 				}
 			}
@@ -379,7 +379,7 @@ public class GameManager : MonoBehaviour {
         // The boss appears 180 units ahead on world Z and 27 units up, relative to the player's
         // position at load.
         Vector3 bossPosition = playerObject.transform.position + new Vector3(0, 27, 180);
-        GameObject bossObj = (GameObject)Instantiate(enemyBoss, bossPosition, Quaternion.identity);
+        Instantiate(enemyBoss, bossPosition, Quaternion.identity);
     }
 
     void DestoryEnemyAll() {
@@ -414,7 +414,7 @@ public class GameManager : MonoBehaviour {
 				int randomA = Random.Range(1, enemyAmount[0]);
 				for(int i = 0;i < randomA;i++){
 					TempCreatePosition(130);
-					GameObject objA = (GameObject)Instantiate(enemyA, tempCreatePosition, Quaternion.identity);
+					Instantiate(enemyA, tempCreatePosition, Quaternion.identity);
 				}
 				break;
 			case 2:
@@ -423,7 +423,7 @@ public class GameManager : MonoBehaviour {
 				int randomB = Random.Range((int)(Time.timeSinceLevelLoad*0.14f), enemyAmount[1] + (int)(Time.timeSinceLevelLoad * 0.14f));
 				for(int i = 0;i < randomB;i++){
 					TempCreatePosition(130);
-					GameObject objB = (GameObject)Instantiate(enemyB, tempCreatePosition, Quaternion.identity);
+					Instantiate(enemyB, tempCreatePosition, Quaternion.identity);
 				}
 				break;
 			case 3:
@@ -431,7 +431,7 @@ public class GameManager : MonoBehaviour {
 				for(int i = 0;i < randomC;i++){
 					TempCreatePosition(130);
 					tempCreatePosition += new Vector3(0, Random.Range(8f,10f), 0);
-					GameObject objC = (GameObject)Instantiate(enemyC, tempCreatePosition, Quaternion.identity);
+					Instantiate(enemyC, tempCreatePosition, Quaternion.identity);
 				}
 				break;
 			case 4:
@@ -441,14 +441,14 @@ public class GameManager : MonoBehaviour {
                     int randomD = Random.Range(1, enemyAmount[3]);
                     for (int i = 0; i < randomD; i++) {
                         TempCreatePosition(40);
-                        GameObject objD = (GameObject)Instantiate(enemyD, tempCreatePosition, Quaternion.identity);
+                        Instantiate(enemyD, tempCreatePosition, Quaternion.identity);
                     }
                 }
 				break;
 			default:
 				for(int i = 0; i < Random.Range(20, enemyAmount[1]);i++){
 					TempCreatePosition(130);
-					GameObject objO = (GameObject)Instantiate(enemyB, tempCreatePosition, Quaternion.identity);
+					Instantiate(enemyB, tempCreatePosition, Quaternion.identity);
 				}
 				break;
 		}
@@ -469,7 +469,7 @@ public class GameManager : MonoBehaviour {
 					int randomA = Random.Range(1, ((ProjectDataControl.currentStageNum) / 3));
 					for(int i = 0;i < randomA;i++){
 						TempCreatePosition(130);
-						GameObject objA = (GameObject)Instantiate(enemyA, tempCreatePosition, Quaternion.identity);
+						Instantiate(enemyA, tempCreatePosition, Quaternion.identity);
 						// Counts enemies added outside the table, reported to results through
 						// SendResult.
 						countAddEnemy++;
@@ -480,7 +480,7 @@ public class GameManager : MonoBehaviour {
 					int randomB = Random.Range(5, ProjectDataControl.currentStageNum * 2) + ProjectDataControl.optionDifficulty * 3;
 					for(int i = 0;i < randomB;i++){
 						TempCreatePosition(130);
-						GameObject objB = (GameObject)Instantiate(enemyB, tempCreatePosition, Quaternion.identity);
+						Instantiate(enemyB, tempCreatePosition, Quaternion.identity);
 						countAddEnemy++;
 					}
 					break;
@@ -495,7 +495,7 @@ public class GameManager : MonoBehaviour {
 	void CreateEnemyPractice(){
         createAngle = Random.Range(0f, 7.28f);
 		TempCreatePosition(60);
-		Object obj = Instantiate (enemyPractice, tempCreatePosition, Quaternion.identity);
+		Instantiate (enemyPractice, tempCreatePosition, Quaternion.identity);
 	}
 	
     void TempCreatePosition(float _range) {
@@ -647,9 +647,9 @@ public class GameManager : MonoBehaviour {
     }
 
 	//HP Pannel Changed
-    void CountHP(int _hp) {
+    void CountHP(int damage) {
         // Damage is subtracted. CountHP(0) only redraws the panel.
-        countHP -= _hp;
+        countHP -= damage;
         if (countHP <= 0) {
             labelHP.text = " 0";
             gageHp.GetComponent<UISlider>().value = 0;
@@ -663,7 +663,7 @@ public class GameManager : MonoBehaviour {
             AddDust((1 - checkHp) * 0.7f);
             alertScreen.SetActive(checkHp < 0.3f);
         }
-        if (_hp > 0) EffectHit();
+        if (damage > 0) EffectHit();
     }
 	
 	//Score Pannel Changed
@@ -784,13 +784,13 @@ public class GameManager : MonoBehaviour {
 	void CreateReload(int i){
         switch (i) {
             case 1:
-                Object obj1 = Instantiate(reloadBullet, reloadPos, Quaternion.identity);
+                Instantiate(reloadBullet, reloadPos, Quaternion.identity);
 				break;
             case 2:
-				Object obj2 = Instantiate(reloadMissile, reloadPos, Quaternion.identity);
+				Instantiate(reloadMissile, reloadPos, Quaternion.identity);
 				break;
 			case 3:
-				Object obj3 = Instantiate(rechargeBooster, reloadPos, Quaternion.identity);
+				Instantiate(rechargeBooster, reloadPos, Quaternion.identity);
 				break;
 			default:
 				Debug.Log("Didn't Create Reload");
@@ -919,8 +919,8 @@ public class GameManager : MonoBehaviour {
         }
 	}
 
-	IEnumerator WaitSecButton(int i, int k){
-		yield return new WaitForSeconds (k);
+	IEnumerator WaitSecButton(int i, int seconds){
+		yield return new WaitForSeconds (seconds);
 		ButtonEnable (i);
 	}
 

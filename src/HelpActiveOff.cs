@@ -16,8 +16,8 @@ public class HelpActiveOff : MonoBehaviour {
 		transform.Translate(Vector3.forward * speed * Time.deltaTime);
 	}
 
-	void ApplyDamage(int _hp){
-		GameObject temp = (GameObject)Instantiate(explosion, transform.position, transform.rotation);
+	void ApplyDamage(int damage){
+		Instantiate(explosion, transform.position, transform.rotation);
 		// The object is deactivated, not destroyed, so it can be enabled again.
 		gameObject.SetActive(false);
 	}

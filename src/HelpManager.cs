@@ -181,7 +181,7 @@ public class HelpManager : MonoBehaviour
 
         // Spawned 4 units along world -X from the player and never destroyed here, so the prefab
         // must remove itself.
-        GameObject _B2 = Instantiate(weaponB2, player.transform.position + new Vector3(-4, 0, 0), player.transform.rotation) as GameObject;
+        Instantiate(weaponB2, player.transform.position + new Vector3(-4, 0, 0), player.transform.rotation);
     }
 
     void DisplayDescription(int i)

@@ -29,8 +29,8 @@ public class MissileB : MonoBehaviour {
 	void Update(){
 		if (fire){
 			if (targetObject != null){
-				Vector3 vectorx = targetObject.transform.position + new Vector3(0, 1, 0);
-				direction = vectorx - thisTransform.position;
+				Vector3 aimPoint = targetObject.transform.position + new Vector3(0, 1, 0);
+				direction = aimPoint - thisTransform.position;
 				distance = direction.magnitude;
 				// With speed 100 the slerp factor reaches 1 once a frame lasts 0.01 s or more, so
 				// it usually snaps straight at the target.

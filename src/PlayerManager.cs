@@ -608,14 +608,14 @@ public class PlayerManager : MonoBehaviour {
 	/**
 	플레이어의 데미지
 	*/
-	void PlayerApplyDamage(int _hp){
+	void PlayerApplyDamage(int damage){
 		labelMessage.text = "WARNING";
-		gameManager.SendMessage("CountHP", _hp);
+		gameManager.SendMessage("CountHP", damage);
 		cameraShakeTime = true;
 		StartCoroutine(CameraShake(0.3f));
 		// Hits of 3 or more use the heavy sound and vibration; vibration is then muted for 0.7
 		// seconds to avoid repeated buzzing.
-		if(_hp >= 3){
+		if(damage >= 3){
 			audio.clip = soundHit;
 			if(ProjectDataControl.optionVibration == 1 && vibOn){
 				Handheld.Vibrate();
@@ -627,8 +627,8 @@ public class PlayerManager : MonoBehaviour {
 		}
 		audio.Play();
 	}
-	IEnumerator CameraShake(float k){
-		yield return new WaitForSeconds(k);
+	IEnumerator CameraShake(float seconds){
+		yield return new WaitForSeconds(seconds);
 		cameraShakeTime = false;
 		eyeObj.transform.localRotation = eyeObjRot;
 	}
