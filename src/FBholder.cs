@@ -11,7 +11,7 @@ public class FBholder : MonoBehaviour {
    public GameObject UIFBIsLoggedInB;
    public GameObject UIFBNotLoggedIn;
 
-   private bool loginCheck;
+   private bool initDone;
 
    public UILabel UIFBUserName;
    public UITexture UIFBAvatar;
@@ -76,7 +76,7 @@ public class FBholder : MonoBehaviour {
    }
 
    void LoginCheck() {
-      if(!loginCheck) SetInit();
+      if(!initDone) SetInit();
    }
 
    private void SetInit()
@@ -89,7 +89,7 @@ public class FBholder : MonoBehaviour {
       } else {
          DealWithFBMenus(false);
       }
-      loginCheck = true;
+      initDone = true;
       CancelInvoke("LoginCheck");
    }
 
@@ -175,8 +175,7 @@ public class FBholder : MonoBehaviour {
          return;
       }
 
-      UITexture r = UIFBAvatar.GetComponent<UITexture>();
-      r.mainTexture = result.Texture;
+      UIFBAvatar.GetComponent<UITexture>().mainTexture = result.Texture;
    }
 
    public void QueryScores()

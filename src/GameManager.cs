@@ -658,10 +658,10 @@ public class GameManager : MonoBehaviour {
             labelHP.text = " " + countHP;
             // Float division so the slider gets a fraction. At 25 of 100 the gauge shows 0.25,
             // dust alpha is 0.525, and the alert shows because the value is under 0.3.
-            float checkHp = (float)countHP / (float)startHP;
-            gageHp.GetComponent<UISlider>().value = checkHp;
-            AddDust((1 - checkHp) * 0.7f);
-            alertScreen.SetActive(checkHp < 0.3f);
+            float hpRatio = (float)countHP / (float)startHP;
+            gageHp.GetComponent<UISlider>().value = hpRatio;
+            AddDust((1 - hpRatio) * 0.7f);
+            alertScreen.SetActive(hpRatio < 0.3f);
         }
         if (damage > 0) EffectHit();
     }

@@ -140,8 +140,8 @@ public class GuideManager : MonoBehaviour {
 		Invoke ("BoosterMsgUpOn", 2f);
 		Destroy(sideStep, 2);
 		itemCheck = true;
-		// Drops a reload parachute after 20 seconds only if none has been picked up and none
-		// exists.
+		// Drops a reload parachute after 20 seconds only if no Reload-tagged object has been seen
+		// since this step and none exists.
 		Invoke("CreateReload", 20f);
 	}
 

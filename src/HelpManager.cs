@@ -89,10 +89,10 @@ public class HelpManager : MonoBehaviour
         // Runs for i = 1 to 5, one missile per dummy, matching the enemy_help1..5 names.
         for (int i = 1; i < 6; i++)
         {
-            GameObject _Object1 = Instantiate(weaponA1, player.transform.position, player.transform.rotation) as GameObject;
+            GameObject missile = Instantiate(weaponA1, player.transform.position, player.transform.rotation) as GameObject;
             // The prefab must handle a TargetEnemy message; SendMessage with no receiver logs an
             // error by default.
-            _Object1.SendMessage("TargetEnemy", enemyGroup.transform.FindChild("enemy_help" + i).gameObject);
+            missile.SendMessage("TargetEnemy", enemyGroup.transform.FindChild("enemy_help" + i).gameObject);
         }
     }
 
@@ -114,35 +114,35 @@ public class HelpManager : MonoBehaviour
     /// </summary>
     IEnumerator RandomMine()
     {
-        GameObject _Object1 = Instantiate(weaponA2, player.transform.position + new Vector3(0, 0.5f, 0), player.transform.rotation) as GameObject;
+        GameObject mine1 = Instantiate(weaponA2, player.transform.position + new Vector3(0, 0.5f, 0), player.transform.rotation) as GameObject;
 
         yield return new WaitForSeconds(Random.Range(0f, 0.2f));
 
-        GameObject _Object2 = Instantiate(weaponA2, player.transform.position + new Vector3(0, 0.5f, 0), player.transform.rotation) as GameObject;
-        _Object2.transform.Rotate(Vector3.up, 25f + Random.Range(-3f, 3f), Space.World);
+        GameObject mine2 = Instantiate(weaponA2, player.transform.position + new Vector3(0, 0.5f, 0), player.transform.rotation) as GameObject;
+        mine2.transform.Rotate(Vector3.up, 25f + Random.Range(-3f, 3f), Space.World);
 
         yield return new WaitForSeconds(Random.Range(0f, 0.2f));
 
-        GameObject _Object3 = Instantiate(weaponA2, player.transform.position + new Vector3(0, 0.5f, 0), player.transform.rotation) as GameObject;
-        _Object3.transform.Rotate(Vector3.up, -25f + Random.Range(-3f, 3f), Space.World);
+        GameObject mine3 = Instantiate(weaponA2, player.transform.position + new Vector3(0, 0.5f, 0), player.transform.rotation) as GameObject;
+        mine3.transform.Rotate(Vector3.up, -25f + Random.Range(-3f, 3f), Space.World);
 
         yield return new WaitForSeconds(Random.Range(0f, 0.2f));
 
-        GameObject _Object4 = Instantiate(weaponA2, player.transform.position + new Vector3(0, 0.5f, 0), player.transform.rotation) as GameObject;
-        _Object4.transform.Rotate(Vector3.up, 50f + Random.Range(-3f, 3f), Space.World);
+        GameObject mine4 = Instantiate(weaponA2, player.transform.position + new Vector3(0, 0.5f, 0), player.transform.rotation) as GameObject;
+        mine4.transform.Rotate(Vector3.up, 50f + Random.Range(-3f, 3f), Space.World);
 
         yield return new WaitForSeconds(Random.Range(0f, 0.2f));
 
-        GameObject _Object5 = Instantiate(weaponA2, player.transform.position + new Vector3(0, 0.5f, 0), player.transform.rotation) as GameObject;
-        _Object5.transform.Rotate(Vector3.up, -50f + Random.Range(-3f, 3f), Space.World);
+        GameObject mine5 = Instantiate(weaponA2, player.transform.position + new Vector3(0, 0.5f, 0), player.transform.rotation) as GameObject;
+        mine5.transform.Rotate(Vector3.up, -50f + Random.Range(-3f, 3f), Space.World);
 
         // All five are destroyed 3.2 s after the last spawn, so the earliest can live up to about
         // 4 s.
-        Destroy(_Object1, 3.2f);
-        Destroy(_Object2, 3.2f);
-        Destroy(_Object3, 3.2f);
-        Destroy(_Object4, 3.2f);
-        Destroy(_Object5, 3.2f);
+        Destroy(mine1, 3.2f);
+        Destroy(mine2, 3.2f);
+        Destroy(mine3, 3.2f);
+        Destroy(mine4, 3.2f);
+        Destroy(mine5, 3.2f);
     }
 
     public void DoWeaponB1()
@@ -161,10 +161,10 @@ public class HelpManager : MonoBehaviour
         EnemyActive();
 
         // The 3 s here matches both the button lock and the "3 sec" text.
-        StartCoroutine(DestoryLaser(3f));
+        StartCoroutine(HideLaser(3f));
     }
 
-    IEnumerator DestoryLaser(float _sec)
+    IEnumerator HideLaser(float _sec)
     {
         yield return new WaitForSeconds(_sec);
         weaponB1.SetActive(false);

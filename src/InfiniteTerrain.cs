@@ -16,16 +16,16 @@ public class InfiniteTerrain : MonoBehaviour {
 		InvokeRepeating ("CheckPositon", 3f, 3f);
 	}
 	void CheckPositon(){
-		Vector3 vector = new Vector3(PlayerObject.transform.position.x, PlayerObject.transform.position.y, PlayerObject.transform.position.z);
+		Vector3 playerPos = new Vector3(PlayerObject.transform.position.x, PlayerObject.transform.position.y, PlayerObject.transform.position.z);
 		GameObject aCube = null;
 		int shiftRow = 0;
 		int shiftCol = 0;
 		for(var i = 0; i < 3; i++){
 			for(var j = 0; j < 3; j++){
-				if (vector.x >= _groundGrid [i,j].transform.position.x){
-					if (vector.x <= _groundGrid[i,j].transform.position.x + defaultSize){
-						if (vector.z >= _groundGrid[i,j].transform.position.z){
-							if (vector.z <= _groundGrid[i,j].transform.position.z + defaultSize){
+				if (playerPos.x >= _groundGrid [i,j].transform.position.x){
+					if (playerPos.x <= _groundGrid[i,j].transform.position.x + defaultSize){
+						if (playerPos.z >= _groundGrid[i,j].transform.position.z){
+							if (playerPos.z <= _groundGrid[i,j].transform.position.z + defaultSize){
 								aCube = _groundGrid[i,j];
 								// Offset that would move the tile under the player into cell
 								// [1,1]; e.g. found at [0,2] gives shifts +1 and -1.

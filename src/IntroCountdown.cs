@@ -14,7 +14,7 @@ public class IntroCountdown : MonoBehaviour {
 	public AudioClip startSound;
 	public float gateDelay = 5;
 	public float delayBooster =4.0f;
-	float tempTimeCheck = -1;
+	float elapsedTime = -1;
 
 	void Start () {
 		// Paused here, so the booster, gate and countdown timers wait until StartEngine sets
@@ -53,7 +53,7 @@ void OpenGate()
 		this.audio.volume = 1.0f;
 		this.audio.Play ();
 		Invoke ("BoosterStart", delayBooster);
-		tempTimeCheck = 0;
+		elapsedTime = 0;
 	}
 
 	void BoosterStart()
@@ -70,13 +70,13 @@ void OpenGate()
 			boosterLabel.text = string.Format("{0:00.0}",(boosterGage.value*100)) + " %";
 				}
 
-		if (tempTimeCheck >=0)
+		if (elapsedTime >=0)
 		    {
-			tempTimeCheck += Time.deltaTime;
-			if (tempTimeCheck <9.0f)
+			elapsedTime += Time.deltaTime;
+			if (elapsedTime <9.0f)
 			{
 				// Shows whole seconds left of a 9 second display, e.g. 3.4 seconds in shows "06".
-				tempTimeLabel.text = string.Format("{0:00}", (9.0f-tempTimeCheck));
+				tempTimeLabel.text = string.Format("{0:00}", (9.0f-elapsedTime));
 			}
 		}
 	}
