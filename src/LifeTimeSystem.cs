@@ -51,13 +51,13 @@ void Awake()
 	void GetLifeData()
 	{
 		var md5 = new MD5CryptoServiceProvider();
-		var secureStr = md5.ComputeHash(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
-		long temp = Convert.ToInt64(SecurityPlayerPrefs.GetString("5", secureStr));
+		var saveKey = md5.ComputeHash(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
+		long oldDateBinary = Convert.ToInt64(SecurityPlayerPrefs.GetString("5", saveKey));
 
-		// The stored value is a DateTime.ToBinary result, written by AddLife.
-		oldDate = DateTime.FromBinary(temp);
+		// The stored value is a DateTime.ToBinary result, written by SaveLife.
+		oldDate = DateTime.FromBinary(oldDateBinary);
 
-		currentLife = Convert.ToInt32(SecurityPlayerPrefs.GetString("6", secureStr));
+		currentLife = Convert.ToInt32(SecurityPlayerPrefs.GetString("6", saveKey));
 		CheckTimeSpan();
 	}
 
@@ -67,35 +67,35 @@ void Awake()
 		{
 			currentDate = DateTime.Now;
 			difference = currentDate.Subtract(oldDate);
-			double temp2	= difference.TotalSeconds;
+			double elapsedSeconds	= difference.TotalSeconds;
 			// Elapsed time in seconds against whole intervals; with 10 minutes, more than 1800
 			// seconds adds 3 lives, capped at 5.
-			if  (temp2 > 60*lifeInterval*5)
+			if  (elapsedSeconds > 60*lifeInterval*5)
 			{
 				currentLife = Mathf.Clamp(currentLife+5, 0, 5);
 				// Saving also resets oldDate to now, so time left over from a partial interval is
 				// dropped.
-				AddLife(currentLife);
+				SaveLife(currentLife);
 			}
-			else	if  (temp2 > 60*lifeInterval*4)
+			else	if  (elapsedSeconds > 60*lifeInterval*4)
 			{
 				currentLife = Mathf.Clamp(currentLife+4, 0, 5);
-				AddLife(currentLife);
+				SaveLife(currentLife);
 			}
-			else	if  (temp2 > 60*lifeInterval*3)
+			else	if  (elapsedSeconds > 60*lifeInterval*3)
 			{
 				currentLife = Mathf.Clamp(currentLife+3, 0, 5);
-				AddLife(currentLife);
+				SaveLife(currentLife);
 			}
-			else	if  (temp2 > 60*lifeInterval*2)
+			else	if  (elapsedSeconds > 60*lifeInterval*2)
 			{
 				currentLife = Mathf.Clamp(currentLife+2, 0, 5);
-				AddLife(currentLife);
+				SaveLife(currentLife);
 			}
-			else	if  (temp2 > 60*lifeInterval)
+			else	if  (elapsedSeconds > 60*lifeInterval)
 			{
 				currentLife = Mathf.Clamp(currentLife+1, 0, 5);
-				AddLife(currentLife);
+				SaveLife(currentLife);
 			}
 			if(!emptyText)
 			{
@@ -110,18 +110,18 @@ void Awake()
 			countdownLife.text = "FULL";
 			// While full, the timestamp is refreshed on each check so refill time counts from when
 			// lives drop below 5.
-			AddLife (5);
+			SaveLife (5);
 		}
 		UpdateGage();
 	}
 
-	void AddLife(int life)
+	void SaveLife(int life)
 	{
 		var md5 = new MD5CryptoServiceProvider();
-		var secureStr = md5.ComputeHash(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
+		var saveKey = md5.ComputeHash(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
 		oldDate = DateTime.Now;
-		SecurityPlayerPrefs.SetString("5", oldDate.ToBinary().ToString(), secureStr);
-		SecurityPlayerPrefs.SetString("6", life.ToString(), secureStr);
+		SecurityPlayerPrefs.SetString("5", oldDate.ToBinary().ToString(), saveKey);
+		SecurityPlayerPrefs.SetString("6", life.ToString(), saveKey);
 	}
 	
 
@@ -206,8 +206,8 @@ void Awake()
 	void SetLifeData()
 	{
 		var md5 = new MD5CryptoServiceProvider();
-		var secureStr = md5.ComputeHash(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
-		SecurityPlayerPrefs.SetString("6", currentLife.ToString(), secureStr);
+		var saveKey = md5.ComputeHash(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
+		SecurityPlayerPrefs.SetString("6", currentLife.ToString(), saveKey);
 	}
 	
 }

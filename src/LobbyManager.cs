@@ -159,33 +159,33 @@ public class LobbyManager : MonoBehaviour
 		
 		// Stage record format: max stage & play time & kills A & B & C & D, split on '&'.
 		string stage = SecurityPlayerPrefs.GetString("10", saveKey);
-		string[] tempArray1 = stage.Split(new char[] {'&'});
-		ProjectDataControl.maxStageNum = Convert.ToInt16(tempArray1[0]);
-		ProjectDataControl.currentStageNum = Convert.ToInt16(tempArray1[0]);
-		ProjectDataControl.playTimeSum = Convert.ToInt32(tempArray1[1]);
-		ProjectDataControl.killSumEnemyAAll = Convert.ToInt32(tempArray1[2]);
-		ProjectDataControl.killSumEnemyBAll = Convert.ToInt32(tempArray1[3]);
-		ProjectDataControl.killSumEnemyCAll = Convert.ToInt32(tempArray1[4]);
-		ProjectDataControl.killSumEnemyDAll = Convert.ToInt32(tempArray1[5]);
+		string[] stageFields = stage.Split(new char[] {'&'});
+		ProjectDataControl.maxStageNum = Convert.ToInt16(stageFields[0]);
+		ProjectDataControl.currentStageNum = Convert.ToInt16(stageFields[0]);
+		ProjectDataControl.playTimeSum = Convert.ToInt32(stageFields[1]);
+		ProjectDataControl.killSumEnemyAAll = Convert.ToInt32(stageFields[2]);
+		ProjectDataControl.killSumEnemyBAll = Convert.ToInt32(stageFields[3]);
+		ProjectDataControl.killSumEnemyCAll = Convert.ToInt32(stageFields[4]);
+		ProjectDataControl.killSumEnemyDAll = Convert.ToInt32(stageFields[5]);
 		
 		string player = SecurityPlayerPrefs.GetString("70", saveKey);
-		string[] tempArray2 = player.Split(new char[] {'&'});
-		ProjectDataControl.playerArmor = Convert.ToInt32(tempArray2[0]);
+		string[] playerFields = player.Split(new char[] {'&'});
+		ProjectDataControl.playerArmor = Convert.ToInt32(playerFields[0]);
 
 		// Armor values below 200 are doubled on every load, e.g. 150 becomes 300; values of 200 or
 		// more are left alone.
 		if(ProjectDataControl.playerArmor < 200)
 			ProjectDataControl.playerArmor *= 2;
 
-		ProjectDataControl.playerSpeed = Convert.ToInt32(tempArray2[1]);
-		ProjectDataControl.playerBooster = Convert.ToInt32(tempArray2[2]);
+		ProjectDataControl.playerSpeed = Convert.ToInt32(playerFields[1]);
+		ProjectDataControl.playerBooster = Convert.ToInt32(playerFields[2]);
 		
 		string gun = SecurityPlayerPrefs.GetString("71", saveKey);
-		string[] tempArray3 = gun.Split(new char[] {'&'});
-		ProjectDataControl.gunPower = Convert.ToInt32(tempArray3[0]);
-		ProjectDataControl.gunCapacity = Convert.ToInt32(tempArray3[1]);
-		ProjectDataControl.missilePower = Convert.ToInt32(tempArray3[2]);
-		ProjectDataControl.missileCapacity = Convert.ToInt32(tempArray3[3]);
+		string[] gunFields = gun.Split(new char[] {'&'});
+		ProjectDataControl.gunPower = Convert.ToInt32(gunFields[0]);
+		ProjectDataControl.gunCapacity = Convert.ToInt32(gunFields[1]);
+		ProjectDataControl.missilePower = Convert.ToInt32(gunFields[2]);
+		ProjectDataControl.missileCapacity = Convert.ToInt32(gunFields[3]);
 		
 	}
 	
@@ -241,7 +241,7 @@ public class LobbyManager : MonoBehaviour
 	private void DisplayStageInfo()
 	{
 		// currentStageNum is 1-based, so the label array is indexed with minus one.
-		battleTime.text = ProjectDataControl._bTime[ProjectDataControl.currentStageNum - 1] as string;
+		battleTime.text = ProjectDataControl._bTime[ProjectDataControl.currentStageNum - 1];
 		stageManager.SendMessage("ChallengeStageSetData", ProjectDataControl.currentStageNum);
 		stageDescription.text = "                CHALLENGE!";
 		stageRank.text = " ";
@@ -302,18 +302,18 @@ public class LobbyManager : MonoBehaviour
 		// Per-stage best results live under key stage+10, e.g. stage 3 reads "13"; fields are time
 		// & rank & kills A..D & ? & difficulty, so at least 8 fields are needed.
 		string stageDate = PlayerPrefs.GetString(((i + 10).ToString()));
-		string[] tempArray = stageDate.Split(new char[] {'&'});
-		_playTime = Convert.ToInt32(tempArray[0]);
-		_rank = tempArray[1];
-		_killA = Convert.ToInt16(tempArray[2]);
-		_killB = Convert.ToInt16(tempArray[3]);
-		_killC = Convert.ToInt16(tempArray[4]);
-		_killD = Convert.ToInt16(tempArray[5]);
+		string[] bestFields = stageDate.Split(new char[] {'&'});
+		_playTime = Convert.ToInt32(bestFields[0]);
+		_rank = bestFields[1];
+		_killA = Convert.ToInt16(bestFields[2]);
+		_killB = Convert.ToInt16(bestFields[3]);
+		_killC = Convert.ToInt16(bestFields[4]);
+		_killD = Convert.ToInt16(bestFields[5]);
 		
-		_difficulty = tempArray[7];
+		_difficulty = bestFields[7];
 
 		currentStage.transform.position = buttonStage[i - 1].transform.position;
-		battleTime.text = ProjectDataControl._bTime[i - 1] as string;
+		battleTime.text = ProjectDataControl._bTime[i - 1];
 
 		// Seconds are split into mm:ss, e.g. 125 gives 02:05.
 		float Mm = Mathf.Floor(_playTime/60);

@@ -294,10 +294,10 @@ public class ResultManager : MonoBehaviour {
 	void SetResultData()
 	{
 		
-		MD5 mainKey = new MD5CryptoServiceProvider();
-		byte[] _SecretKeys = mainKey.ComputeHash (System.Text.Encoding.UTF8.GetBytes ("SECRET_KEY_PLACEHOLDER"));
+		MD5 md5 = new MD5CryptoServiceProvider();
+		byte[] saveKey = md5.ComputeHash (System.Text.Encoding.UTF8.GetBytes ("SECRET_KEY_PLACEHOLDER"));
 
-		SecurityPlayerPrefs.SetString ("9", ProjectDataControl.scoreSumAll.ToString (), _SecretKeys);
+		SecurityPlayerPrefs.SetString ("9", ProjectDataControl.scoreSumAll.ToString (), saveKey);
 		// The stage record sits under key stage+10 as 8 fields split by '&'. Field 0 is play time
 		// and field 6 is the rank value in percent.
 		string[] checkBasicData = (PlayerPrefs.GetString ((ProjectDataControl.currentStageNum + 10).ToString ())).Split ('&');
@@ -328,18 +328,18 @@ public class ResultManager : MonoBehaviour {
 					(ProjectDataControl.killSumEnemyA + ProjectDataControl.killSumEnemyAAll) + "&" +
 					(ProjectDataControl.killSumEnemyB + ProjectDataControl.killSumEnemyBAll) + "&" +
 					(ProjectDataControl.killSumEnemyC + ProjectDataControl.killSumEnemyCAll) + "&" +
-					(ProjectDataControl.killSumEnemyD + ProjectDataControl.killSumEnemyDAll), _SecretKeys);
+					(ProjectDataControl.killSumEnemyD + ProjectDataControl.killSumEnemyDAll), saveKey);
 			} else {
 				SecurityPlayerPrefs.SetString ("10", ProjectDataControl.maxStageNum + "&" +
 					((int)ProjectDataControl.playTime + ProjectDataControl.playTimeSum) + "&" +
 					(ProjectDataControl.killSumEnemyA + ProjectDataControl.killSumEnemyAAll) + "&" +
 					(ProjectDataControl.killSumEnemyB + ProjectDataControl.killSumEnemyBAll) + "&" +
 					(ProjectDataControl.killSumEnemyC + ProjectDataControl.killSumEnemyCAll) + "&" +
-					(ProjectDataControl.killSumEnemyD + ProjectDataControl.killSumEnemyDAll), _SecretKeys);
+					(ProjectDataControl.killSumEnemyD + ProjectDataControl.killSumEnemyDAll), saveKey);
 				
 			}
 		}
-		SecurityPlayerPrefs.SetString ("53", (ProjectDataControl.weaponC).ToString () + "&" + (ProjectDataControl.weaponD).ToString () + "&" + (ProjectDataControl.weaponE).ToString () + "&" + (ProjectDataControl.weaponF).ToString (), _SecretKeys);
+		SecurityPlayerPrefs.SetString ("53", (ProjectDataControl.weaponC).ToString () + "&" + (ProjectDataControl.weaponD).ToString () + "&" + (ProjectDataControl.weaponE).ToString () + "&" + (ProjectDataControl.weaponF).ToString (), saveKey);
 		PlayerPrefs.SetString ("8", ProjectDataControl.guideMessage.ToString ());
 	}
 }

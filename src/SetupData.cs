@@ -59,33 +59,33 @@ public class SetupData : MonoBehaviour {
 	#endregion
 	void SetFirstData()
 	{
-		MD5 mainKey = new MD5CryptoServiceProvider();
-		byte[] _SecretKeys = mainKey.ComputeHash (System.Text.Encoding.UTF8.GetBytes ("SECRET_KEY_PLACEHOLDER"));
+		MD5 md5 = new MD5CryptoServiceProvider();
+		byte[] saveKey = md5.ComputeHash (System.Text.Encoding.UTF8.GetBytes ("SECRET_KEY_PLACEHOLDER"));
 
 		PlayerPrefs.SetString("0","TRUE");
 		PlayerPrefs.SetString("1",dataVersion);
 		PlayerPrefs.SetString("2",userName);
-		SecurityPlayerPrefs.SetString ("3", "1", _SecretKeys);
-		SecurityPlayerPrefs.SetString ("5", DateTime.Now.ToBinary ().ToString (), _SecretKeys);
-		SecurityPlayerPrefs.SetString ("6", lifeMax.ToString (), _SecretKeys);
+		SecurityPlayerPrefs.SetString ("3", "1", saveKey);
+		SecurityPlayerPrefs.SetString ("5", DateTime.Now.ToBinary ().ToString (), saveKey);
+		SecurityPlayerPrefs.SetString ("6", lifeMax.ToString (), saveKey);
 		// Guide stage 0 makes the title screen send a new player to practice first.
 		PlayerPrefs.SetString("8","0");
-		SecurityPlayerPrefs.SetString ("9", money.ToString (), _SecretKeys);
+		SecurityPlayerPrefs.SetString ("9", money.ToString (), saveKey);
 
 		PlayerPrefs.SetString("97","1");
 		PlayerPrefs.SetString("98","1");
 		PlayerPrefs.SetString("99","0");
 
-		SecurityPlayerPrefs.SetString ("53", swGmissileQ +"&"+ swLaserQ+"&"+ swLandmineQ+"&"+ swEshockQ, _SecretKeys);
+		SecurityPlayerPrefs.SetString ("53", swGmissileQ +"&"+ swLaserQ+"&"+ swLandmineQ+"&"+ swEshockQ, saveKey);
 
-		SecurityPlayerPrefs.SetString ("70", startArmor +"&"+ startSpeed+"&"+ startBooster, _SecretKeys);	// 각 시작시 기본 성능
-		SecurityPlayerPrefs.SetString ("71", startGunPower +"&"+ startGunCapacity+"&"+ startMissPower+"&"+ startMissCapacity, _SecretKeys);
+		SecurityPlayerPrefs.SetString ("70", startArmor +"&"+ startSpeed+"&"+ startBooster, saveKey);	// 각 시작시 기본 성능
+		SecurityPlayerPrefs.SetString ("71", startGunPower +"&"+ startGunCapacity+"&"+ startMissPower+"&"+ startMissCapacity, saveKey);
 
 		PlayerPrefs.SetString("81","1");		//mountWeaponA
 		PlayerPrefs.SetString("82","1");		//mountWeaponB
 
 		// Progress starts at max stage 1 with no play time and no kills.
-		SecurityPlayerPrefs.SetString ("10", "1&0&0&0&0&0", _SecretKeys);
+		SecurityPlayerPrefs.SetString ("10", "1&0&0&0&0&0", saveKey);
 
 		// Seeds stage records 11 to 21 so result saving can always read fields 0 and 6 as numbers.
 		PlayerPrefs.SetString("11","0&'&0&0&0&0&0&EASY");		//playTime rank enemyA enemyB enemyC enemyD rankValue difficulty

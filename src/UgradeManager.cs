@@ -131,24 +131,24 @@ public class UgradeManager : MonoBehaviour {
 		MD5 md5 = new MD5CryptoServiceProvider();
 		// The key is the 16-byte MD5 hash of a fixed string, so every save and load must hash the
 		// same string.
-		byte[] key = md5.ComputeHash(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
+		byte[] saveKey = md5.ComputeHash(Encoding.UTF8.GetBytes("SECRET_KEY_PLACEHOLDER"));
 		
 		ProjectDataControl.scoreSumAll = scoreSum;
-		SecurityPlayerPrefs.SetString("9", scoreSum.ToString(), key);
+		SecurityPlayerPrefs.SetString("9", scoreSum.ToString(), saveKey);
 
 		ProjectDataControl.playerArmor = playerArmor;
 		ProjectDataControl.playerSpeed = playerSpeed;
 		ProjectDataControl.playerBooster = playerBooster;
 		// The stored format is "armor&speed&booster", so the field order here is part of the saved
 		// data.
-		SecurityPlayerPrefs.SetString("70", playerArmor.ToString() + "&" + playerSpeed.ToString() + "&" + playerBooster.ToString(), key);
+		SecurityPlayerPrefs.SetString("70", playerArmor.ToString() + "&" + playerSpeed.ToString() + "&" + playerBooster.ToString(), saveKey);
 
 		ProjectDataControl.gunPower = gunPower;
 		ProjectDataControl.gunCapacity = gunCapacity ;
 		ProjectDataControl.missilePower=missilePower ;
 		ProjectDataControl.missileCapacity=missileCapacity ;
 		// The stored format is "gunPower&gunCapacity&missilePower&missileCapacity", in that order.
-		SecurityPlayerPrefs.SetString("71", gunPower.ToString() + "&" + gunCapacity.ToString() + "&" + missilePower.ToString() + "&" + missileCapacity.ToString(), key);
+		SecurityPlayerPrefs.SetString("71", gunPower.ToString() + "&" + gunCapacity.ToString() + "&" + missilePower.ToString() + "&" + missileCapacity.ToString(), saveKey);
 	}
 
 	void updatePlayerGage() {
