@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Stretches along local Z so the object spans to the target; a mesh one unit long would need
-/// distance*10 only if it is 0.1 long.
+/// Stretches along local Z so the object spans to the target; the factor 10 fits a
+/// mesh 0.1 units long.
 /// </summary>
 public class LineLink : MonoBehaviour
 {

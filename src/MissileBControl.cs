@@ -11,18 +11,18 @@ public class MissileBControl : MonoBehaviour {
 	public GameObject missilePrefab;
 	public Transform createPoint, createPoint2;
 	/// <summary>
-	/// Marker j follows target j, so both arrays must have the same length of 10.
+	/// Each marker follows the target at its own index, so both arrays must have the same length of 10.
 	/// </summary>
 	public GameObject[] _markArr = new GameObject[10];
 	private GameObject[] _targetArr = new GameObject[10];
 	public UILabel labelMessage;
-	string fireOn;
+	string fireState;
 	float breakTime = 3f,
 	scanTime, offTime;
 	readonly string scanClip = "scan_ani";
 
 	bool targetON;
-	int j;
+	int targetIndex;
 
 	void Start () {
 		_tick = missileTick;
@@ -31,81 +31,81 @@ public class MissileBControl : MonoBehaviour {
 		gameObject.SetActive(false);
 	}
 	void Update () {
-		if (fireOn != null){
-			switch (fireOn){
+		if (fireState != null){
+			switch (fireState){
 			case "SCAN":
 				labelMessage.text = "SCANNING..";
 				if (scanTime < Time.timeSinceLevelLoad){
 					gameObject.transform.FindChild("Scan/Laser_scan").animation.Stop();
 					gameObject.transform.FindChild("Scan/Laser_scan").gameObject.SetActive(false);
 					offTime = Time.timeSinceLevelLoad + 1f;
-					labelMessage.text = "LOCK ON  " + j;
+					labelMessage.text = "LOCK ON  " + targetIndex;
 					if (!targetON){
-						fireOn = "NOTARGET";
+						fireState = "NOTARGET";
 					}
 					else{
-						// j counted one past the last target; stepping back makes it index the
+						// targetIndex counted one past the last target; stepping back makes it point at the
 						// last one, and firing walks down to 0.
-						j--;
-						fireOn = "TARGETING";
+						targetIndex--;
+						fireState = "TARGETING";
 					}
 				}
 				break;
 			case "TARGETING":
-				if (j >= 0){
+				if (targetIndex >= 0){
 					// A burst longer than 3 seconds is cut short by a reset.
 					if ((breakTime -= Time.deltaTime) < 0f){
-						fireOn = "RESET";
+						fireState = "RESET";
 					}
 					if ((_tick -= Time.deltaTime) < 0f){
-						if (_targetArr[j] != null){
-							_markArr[j].SetActive(true);
-							_markArr[j].SendMessage("GetTargetTransform", _targetArr[j].transform);
+						if (_targetArr[targetIndex] != null){
+							_markArr[targetIndex].SetActive(true);
+							_markArr[targetIndex].SendMessage("GetTargetTransform", _targetArr[targetIndex].transform);
 
 							// Each missile leaves from one of two launch points chosen at random.
 							if (Random.Range (0, 2) == 1){
-								GameObject gm = Instantiate(missilePrefab, createPoint.position + new Vector3(Random.Range (-0.2f, 0.2f), 0, 0), createPoint.rotation) as GameObject;
-								gm.SendMessage("TargetEnemy", _targetArr[j]);
+								GameObject missile = Instantiate(missilePrefab, createPoint.position + new Vector3(Random.Range (-0.2f, 0.2f), 0, 0), createPoint.rotation) as GameObject;
+								missile.SendMessage("TargetEnemy", _targetArr[targetIndex]);
 							}
 							else{
-								GameObject gm = Instantiate(missilePrefab, createPoint2.position + new Vector3(Random.Range (-0.2f, 0.2f), 0, 0), createPoint2.rotation) as GameObject;
-								gm.SendMessage("TargetEnemy", _targetArr[j]);
+								GameObject missile = Instantiate(missilePrefab, createPoint2.position + new Vector3(Random.Range (-0.2f, 0.2f), 0, 0), createPoint2.rotation) as GameObject;
+								missile.SendMessage("TargetEnemy", _targetArr[targetIndex]);
 							}
 						}
-						j--;
+						targetIndex--;
 						_tick = missileTick;
 					}
 				}
 				else if (offTime < Time.timeSinceLevelLoad){
 					labelMessage.text = " - ";
-					fireOn = "RESET";
+					fireState = "RESET";
 				}
 				break;
 			case "NOTARGET":
 				labelMessage.text = "OUT OF RANGE";
 				if (offTime < Time.timeSinceLevelLoad){
 					labelMessage.text = string.Empty;
-					fireOn = "RESET";
+					fireState = "RESET";
 				}
 				break;
 			case "RESET":
 				_tick = missileTick;
 				labelMessage.text = " - ";
-				// Clearing targets and j lets the next scan start filling the array from index 0.
+				// Clearing targets and targetIndex lets the next scan fill the array from index 0.
 				for (int i = 0; i < 10; i++){
 					if (_targetArr[i] != null){
 						_targetArr[i] = null;
 					}
 				}
 				targetON = false;
-				j = 0;
-				fireOn = null;
+				targetIndex = 0;
+				fireState = null;
 				// The object is disabled between shots; FireMissile enables it again.
 				gameObject.SetActive(false);
 				breakTime = 3f;
 				break;
 			default:
-				fireOn = "SCAN";
+				fireState = "SCAN";
 				break;
 			}
 		}
@@ -125,8 +125,8 @@ public class MissileBControl : MonoBehaviour {
 			gameObject.SetActive(true);
 			scanTime = Time.timeSinceLevelLoad + 0.5f;
 			// A new scan fills the targets from index 0, even if the last burst has not reset yet.
-			j = 0;
-			fireOn = "SCAN";
+			targetIndex = 0;
+			fireState = "SCAN";
 			gameObject.transform.FindChild("Scan/Laser_scan").gameObject.SetActive(true);
 			gameObject.transform.FindChild("Scan/Laser_scan").animation.Play(scanClip);
 			gameManager.SendMessage("subtractQuantity", "gMissile");
@@ -137,10 +137,10 @@ public class MissileBControl : MonoBehaviour {
 	}
 	void OnTriggerEnter(Collider Coll){
 		// Targets are only collected during the scan phase, and never more than 10.
-		if (j < 10 && fireOn == "SCAN" && Coll.CompareTag("Enemy")){
+		if (targetIndex < 10 && fireState == "SCAN" && Coll.CompareTag("Enemy")){
 			targetON = true;
-			_targetArr[j] = Coll.gameObject;
-			j++;
+			_targetArr[targetIndex] = Coll.gameObject;
+			targetIndex++;
 		}
 	}
 }

@@ -27,8 +27,8 @@ public class MountWeaponsControl : MonoBehaviour {
 	public Transform mountPosB;
 	public GameObject ledA;
 	public GameObject ledB;
-	Vector3 tempPosLedA;
-	Vector3 tempPosLedB;
+	Vector3 targetPosLedA;
+	Vector3 targetPosLedB;
 	
 	public AudioClip mountSound1;
 	public AudioClip mountSound2;
@@ -93,8 +93,8 @@ public class MountWeaponsControl : MonoBehaviour {
 			cameraMain.transform.localRotation = Quaternion.Lerp(cameraMain.transform.localRotation, camPos1.transform.localRotation, Time.deltaTime*5f);
 			break;
 		}
-		ledA.transform.localPosition = Vector3.Lerp(ledA.transform.localPosition, tempPosLedA, Time.deltaTime*3f);
-		ledB.transform.localPosition = Vector3.Lerp(ledB.transform.localPosition, tempPosLedB, Time.deltaTime*3f);
+		ledA.transform.localPosition = Vector3.Lerp(ledA.transform.localPosition, targetPosLedA, Time.deltaTime*3f);
+		ledB.transform.localPosition = Vector3.Lerp(ledB.transform.localPosition, targetPosLedB, Time.deltaTime*3f);
 	}
 	
 	void GetMountedWeaponA()
@@ -102,14 +102,14 @@ public class MountWeaponsControl : MonoBehaviour {
 		SelectWeaponA(ProjectDataControl.mountWeaponA);
 		PosLedA(ProjectDataControl.mountWeaponA);
 		// Snaps the LED on load so it does not slide in from its scene position.
-		ledA.transform.localPosition = tempPosLedA;
+		ledA.transform.localPosition = targetPosLedA;
 	}
 	
 	void GetMountedWeaponB()
 	{
 		SelectWeaponB(ProjectDataControl.mountWeaponB);
 		PosLedB(ProjectDataControl.mountWeaponB);
-		ledB.transform.localPosition = tempPosLedB;
+		ledB.transform.localPosition = targetPosLedB;
 	}
 	
 	/// <summary>
@@ -156,10 +156,10 @@ public class MountWeaponsControl : MonoBehaviour {
 		switch (i)
 		{
 		case 1:
-			tempPosLedA = new Vector3(0f, 0f, 0f);
+			targetPosLedA = new Vector3(0f, 0f, 0f);
 			break;
 		case 2:
-			tempPosLedA = new Vector3(243f, 0f, 0f);
+			targetPosLedA = new Vector3(243f, 0f, 0f);
 			break;
 		}
 	}
@@ -169,10 +169,10 @@ public class MountWeaponsControl : MonoBehaviour {
 		switch (i)
 		{
 		case 1:
-			tempPosLedB = new Vector3(0f, 0f, 0f);
+			targetPosLedB = new Vector3(0f, 0f, 0f);
 			break;
 		case 2:
-			tempPosLedB = new Vector3(243f, 0f, 0f);
+			targetPosLedB = new Vector3(243f, 0f, 0f);
 			break;
 		}
 	}

@@ -63,17 +63,17 @@ public class PinchZoom : MonoBehaviour
 
                     //--------------------【zoom】
                     //タッチ前のベクトルを算出する
-                    Vector2 touchZeroA = touchZero.position - touchZero.deltaPosition;
-                    Vector2 touchOneA = touchOne.position - touchOne.deltaPosition;
+                    Vector2 touchZeroPrevPos = touchZero.position - touchZero.deltaPosition;
+                    Vector2 touchOnePrevPos = touchOne.position - touchOne.deltaPosition;
 
                     //タッチ前とタッチ後の差分のベクトルの長さを算出して距離を求める
-                    float touchDeltaA = (touchZeroA - touchOneA).magnitude;
+                    float prevTouchDistance = (touchZeroPrevPos - touchOnePrevPos).magnitude;
 
                     //2cpuチ時のベクトルの差分の長さを算出して、距離を求める
-                    float touchDeltaB = (touchZero.position - touchOne.position).magnitude;
+                    float touchDistance = (touchZero.position - touchOne.position).magnitude;
 
                     // Positive when the fingers move together, which widens the FOV and zooms out.
-                    float deltaMagnitude = touchDeltaA - touchDeltaB;
+                    float deltaMagnitude = prevTouchDistance - touchDistance;
 			        camera.fieldOfView += deltaMagnitude * perspectiveZoomSpeed * Time.deltaTime;
 				    // Clamped after adding, so the FOV stays between 9 and 18 degrees.
 				    camera.fieldOfView = Mathf.Clamp(camera.fieldOfView, 9f, 18f);
