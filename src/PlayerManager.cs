@@ -87,7 +87,7 @@ public class PlayerManager : MonoBehaviour {
 	bool turnBack;
 	
 	//부스터 범위 1-2 1은 기본 2는 최대, 초기값은 1
-	float _booster = 1;
+	float boostMultiplier = 1;
 	//boolean 부스터
 	bool booster;
 	//부스터 라벨, 게이지
@@ -143,7 +143,7 @@ public class PlayerManager : MonoBehaviour {
 	public GameObject eyeObj;
 	Vector3 eyeObjPos;
 	Quaternion eyeObjRot;
-	bool cameraShakeTime;
+	bool cameraShaking;
 
 	public GameObject noiseUi;
 	Vector3 noiseUiPos;
@@ -182,7 +182,7 @@ public class PlayerManager : MonoBehaviour {
 		// gives 7. Fire chance per frame is ratioBullet out of 15.
 		ratioBullet = (ProjectDataControl.gunPower - 100) / 50 + 5;
 
-		boosterTime = (float)(ProjectDataControl.playerBooster);
+		boosterTime = ProjectDataControl.playerBooster;
 		boosterMax = boosterTime;
 		// Maps booster fuel to a 0-100 percent display whatever the max is; with playerBooster 150
 		// the ratio is about 0.667. A playerBooster of 0 would divide by zero.
@@ -252,8 +252,8 @@ public class PlayerManager : MonoBehaviour {
 			if(boosterTime > 0){
 				// The multiplier ramps by 0.04 per frame toward 2 and may overshoot slightly,
 				// since the step is fixed rather than clamped.
-				if(_booster < 2){
-					_booster = _booster + 0.04f;
+				if(boostMultiplier < 2){
+					boostMultiplier = boostMultiplier + 0.04f;
 				} 
 				// Boosting drains 3 units per second and regeneration adds 1 per second, so
 				// draining is three times faster than refilling.
@@ -269,8 +269,8 @@ public class PlayerManager : MonoBehaviour {
 			
 		}else{
 			if(boosterTime < boosterMax){
-				if(_booster > 1){
-					_booster = _booster - 0.04f;
+				if(boostMultiplier > 1){
+					boostMultiplier = boostMultiplier - 0.04f;
 				}
 				boosterTime = boosterTime + Time.deltaTime;
 			}else{
@@ -283,7 +283,7 @@ public class PlayerManager : MonoBehaviour {
 		if (movementControl.joystickL.position.y != 0){
 			// Smooths joystick input toward the boosted target, so a boost also speeds up turning
 			// as well as forward travel.
-			tempLjoystickY = Mathf.Lerp(tempLjoystickY, movementControl.joystickL.position.y*_booster,Time.deltaTime*5.0f); 
+			tempLjoystickY = Mathf.Lerp(tempLjoystickY, movementControl.joystickL.position.y*boostMultiplier,Time.deltaTime*5.0f); 
 			_tempSpeedY = tempLjoystickY*movementControl._speed;
 			thisTransform.Translate(Vector3.forward*_tempSpeedY*Time.deltaTime);
 			// Convert.ToInt16 throws if the value passes 32767; with normal speeds the display
@@ -302,7 +302,7 @@ public class PlayerManager : MonoBehaviour {
 			}
 		}
 		if(movementControl.joystickL.position.x != 0){
-			tempLjoystickX = Mathf.Lerp(tempLjoystickX, movementControl.joystickL.position.x*_booster,Time.deltaTime*5.0f);
+			tempLjoystickX = Mathf.Lerp(tempLjoystickX, movementControl.joystickL.position.x*boostMultiplier,Time.deltaTime*5.0f);
 			_tempSpeedX = movementControl._rotationSpeed*tempLjoystickX;
 			thisTransform.Rotate(Vector3.up*_tempSpeedX*Time.deltaTime, Space.World);
 
@@ -426,7 +426,7 @@ public class PlayerManager : MonoBehaviour {
 					}
 					// Each shot costs 3 rounds, so the count can go negative on the last shot; the
 					// next frame sees it is not above zero and stops fire.
-					labelBulletQ.text = ((int)(bulletCount -= 3)).ToString();
+					labelBulletQ.text = (bulletCount -= 3).ToString();
 				}
 			}else {
 				CloseFire();
@@ -434,7 +434,7 @@ public class PlayerManager : MonoBehaviour {
 		}
 	}
 	void LateUpdate(){
-		if(cameraShakeTime){
+		if(cameraShaking){
 			// The Rotate result is overwritten by the next line; the visible shake is the ±5
 			// degree offset from the saved rotation.
 			eyeObj.transform.Rotate(Random.Range(-1.0f,1.0f),Random.Range(-1.0f,1.0f),Random.Range(-1.0f,1.0f), Space.Self);
@@ -595,7 +595,7 @@ public class PlayerManager : MonoBehaviour {
 	////// 총알 재충전 
 	void ReloadBullet(){
 		bulletCount = ProjectDataControl.gunCapacity;
-		labelBulletQ.text = ((int)bulletCount).ToString();
+		labelBulletQ.text = bulletCount.ToString();
 	}	
 	void RechargeBooster(){
 		boosterTime = boosterMax;
@@ -611,7 +611,7 @@ public class PlayerManager : MonoBehaviour {
 	void PlayerApplyDamage(int damage){
 		labelMessage.text = "WARNING";
 		gameManager.SendMessage("CountHP", damage);
-		cameraShakeTime = true;
+		cameraShaking = true;
 		StartCoroutine(CameraShake(0.3f));
 		// Hits of 3 or more use the heavy sound and vibration; vibration is then muted for 0.7
 		// seconds to avoid repeated buzzing.
@@ -629,7 +629,7 @@ public class PlayerManager : MonoBehaviour {
 	}
 	IEnumerator CameraShake(float seconds){
 		yield return new WaitForSeconds(seconds);
-		cameraShakeTime = false;
+		cameraShaking = false;
 		eyeObj.transform.localRotation = eyeObjRot;
 	}
 	void VibrationOn(){

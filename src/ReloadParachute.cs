@@ -35,8 +35,7 @@ public class ReloadParachute : MonoBehaviour {
 	}
 	
 	void Update () {
-		Vector3 _pos = thisTransform.position;
-		if(_pos.y>0.1f)
+		if(thisTransform.position.y>0.1f)
 		{
 			thisTransform.Translate(Vector3.down * Time.deltaTime * fallSpeed);
 		}

@@ -41,7 +41,7 @@ public class ResultManager : MonoBehaviour {
 	public int costBullet = 2000;
 	public int costMissile = 4000;
 	public int costBooster = 1000;
-	int tempDivide;
+	int scoreStep;
 
 	public GameObject[] targetMark = new GameObject[5];
 
@@ -131,7 +131,7 @@ public class ResultManager : MonoBehaviour {
 		// The counter climbs by one five-hundredth of the score each frame. ClearCheck then snaps
 		// it to the exact value after 1.6 seconds. If the score is under 500 the step is 0, and
 		// the label waits for the snap.
-		tempDivide = ProjectDataControl.scoreSum / 500;
+		scoreStep = ProjectDataControl.scoreSum / 500;
 		Invoke ("ClearCheck", 1.6f);
 		Invoke ("OnRank", 3f);
 		Invoke ("ButtonOn", 3.8f);
@@ -140,7 +140,7 @@ public class ResultManager : MonoBehaviour {
 	void Update () {
 		// _score can go above scoreSum by up to one step before ClearCheck corrects it.
 		if (ProjectDataControl.scoreSum > _score) {
-			_score = _score + tempDivide;
+			_score = _score + scoreStep;
 			labelScore.text = "$ " + _score.ToString ("n0");
 		}
 	}
@@ -201,12 +201,12 @@ public class ResultManager : MonoBehaviour {
 	}
 	/// <summary>
 	/// Sets _rank and lights one to five target marks one after another, 0.2 seconds apart.
-	/// Parameter i is the clear flag.
+	/// clearStage is the clear flag.
 	/// </summary>
-	void Ranking(int i) {
+	void Ranking(int clearStage) {
 
 		if (ProjectDataControl.currentStageNum < 11) {
-			if (i == 1) {
+			if (clearStage == 1) {
 
 				// Cutoffs are strict: exactly 0.90 HP left is rank B, not A.
 				if (rankValue > 0.98f) {

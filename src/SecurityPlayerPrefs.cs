@@ -12,11 +12,11 @@ public class SecurityPlayerPrefs : MonoBehaviour {
 	public static void SetString(string _key, string _value, byte[] _secret)
 	{
 		MD5 md5 = MD5.Create();
-		byte[] box = md5.ComputeHash(Encoding.UTF8.GetBytes(_key));
+		byte[] keyHash = md5.ComputeHash(Encoding.UTF8.GetBytes(_key));
 
 		// The raw hash bytes are read as UTF-8 to make the stored key name. GetString must build
 		// the name the same way, or it will not find the value.
-		string _Key = Encoding.UTF8.GetString(box);
+		string hashedKey = Encoding.UTF8.GetString(keyHash);
 		byte [] inputbytearray = Encoding.UTF8.GetBytes (_value);
 
 		TripleDES tdes = new TripleDESCryptoServiceProvider();
@@ -26,29 +26,27 @@ public class SecurityPlayerPrefs : MonoBehaviour {
 		// same ciphertext.
 		tdes.Mode = CipherMode.ECB;
 
-		ICryptoTransform transform = tdes.CreateEncryptor();
+		ICryptoTransform encryptor = tdes.CreateEncryptor();
 
-		byte[] objt = transform.TransformFinalBlock(inputbytearray, 0, inputbytearray.Length);
-
-		string _Value = Convert.ToBase64String(objt);
-		PlayerPrefs.SetString(_Key, _Value);
+		byte[] encrypted = encryptor.TransformFinalBlock(inputbytearray, 0, inputbytearray.Length);
+		PlayerPrefs.SetString(hashedKey, Convert.ToBase64String(encrypted));
 		PlayerPrefs.Save ();
 	}
 
 	public static string GetString(string _key, byte[] _secret)
 	{
 		MD5 md5 = MD5.Create();
-		byte[] box = md5.ComputeHash(Encoding.UTF8.GetBytes(_key));
+		byte[] keyHash = md5.ComputeHash(Encoding.UTF8.GetBytes(_key));
 
-		string _Key = Encoding.UTF8.GetString(box);
+		string hashedKey = Encoding.UTF8.GetString(keyHash);
 
-		if(!PlayerPrefs.HasKey(_Key))
+		if(!PlayerPrefs.HasKey(hashedKey))
 		{
 			// Returns null when the key is missing. Callers must check for this before splitting.
 			return null;   
 		}
 
-		string value = PlayerPrefs.GetString(_Key);
+		string value = PlayerPrefs.GetString(hashedKey);
 
 		byte[] valueByte = Convert.FromBase64String(value);
 
@@ -56,10 +54,9 @@ public class SecurityPlayerPrefs : MonoBehaviour {
 		tdes.Key = _secret;
 		tdes.Mode = CipherMode.ECB;
 
-		ICryptoTransform transform = tdes.CreateDecryptor();
-		byte[] objt = transform.TransformFinalBlock(valueByte, 0, valueByte.Length);
-		string _Value = Encoding.UTF8.GetString(objt);
+		ICryptoTransform decryptor = tdes.CreateDecryptor();
+		byte[] decrypted = decryptor.TransformFinalBlock(valueByte, 0, valueByte.Length);
 
-		return _Value;
+		return Encoding.UTF8.GetString(decrypted);
 	}
 }

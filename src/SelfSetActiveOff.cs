@@ -7,12 +7,12 @@ using UnityEngine;
 public class SelfSetActiveOff : MonoBehaviour
 {
     public float offTime;
-    private float tempTime;
+    private float startOffTime;
 
     // Use this for initialization
     void Start()
     {
-        tempTime = offTime;
+        startOffTime = offTime;
     }
 
     // Update is called once per frame
@@ -25,7 +25,7 @@ public class SelfSetActiveOff : MonoBehaviour
 
     void ActiveOff()
     {
-        offTime = tempTime;
+        offTime = startOffTime;
 
         gameObject.SetActive(false);
     }

@@ -14,16 +14,15 @@ public class StageManager : MonoBehaviour {
 			ChallengeStageSetData (ProjectDataControl.currentStageNum);
 	}
 
-	public void ChallengeStageSetData(int i)
+	public void ChallengeStageSetData(int stageNum)
 	{
 		List<Dictionary<string, object>> data = CSVReader.Read ("DataTable/stageData");
 
 		ProjectDataControl.practiceMode = false;
 		// The casts need the CSV reader to return "night" and "depth" as int and "angle" as float.
 		// Any other boxed type throws.
-		bool currentNightMode = (int)(data [i-1] ["night"]) == 1;
-		ProjectDataControl.nightMode = currentNightMode;
-		ProjectDataControl.createDepth = (int)(data [i-1] ["depth"]);
-		ProjectDataControl.createAngleRangeRad = (float)(data [i-1] ["angle"]);
+		ProjectDataControl.nightMode = (int)(data [stageNum-1] ["night"]) == 1;
+		ProjectDataControl.createDepth = (int)(data [stageNum-1] ["depth"]);
+		ProjectDataControl.createAngleRangeRad = (float)(data [stageNum-1] ["angle"]);
 	}
 }

@@ -20,7 +20,7 @@ public class StartDisplay : MonoBehaviour
     /// Loop step, shrinking 26, 16, 6 with speed2 = 10 and then holding. It must stay above zero,
     /// or the loop in Update never reaches 360.
     /// </summary>
-    private int i = 26;
+    private int angleStep = 26;
     public int speed2 = 10;
 
     // Update.
@@ -33,7 +33,7 @@ public class StartDisplay : MonoBehaviour
             radius += speed;
             
             // 0~360の範囲で一定間隔ずつ.
-            for (int i = 0; i < 360; i += this.i)
+            for (int i = 0; i < 360; i += angleStep)
             {
                 float x = (Mathf.Cos(i * Mathf.Deg2Rad) * radius);
                 float y = (Mathf.Sin(i * Mathf.Deg2Rad) * radius);
@@ -54,10 +54,10 @@ public class StartDisplay : MonoBehaviour
                 obj.transform.localPosition = createPosition;
             }
 
-            // iが6以下でなければ処理.
-            if (this.i > 6)
+            // angleStepが6以下でなければ処理.
+            if (angleStep > 6)
             {
-                this.i -= speed2;
+                angleStep -= speed2;
             }
         }
     }

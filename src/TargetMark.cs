@@ -13,7 +13,7 @@ public class TargetMark : MonoBehaviour
     public float offTime;
     
     // 時間.
-    private float tempTime;
+    private float remainingTime;
     
     // 打ち抜くターゲットのTransform.
     private Transform targetTransform;
@@ -49,7 +49,7 @@ public class TargetMark : MonoBehaviour
     private void Start()
     {
         // 一時的に表示時間を設定.
-        tempTime = offTime;
+        remainingTime = offTime;
         
         // 座標系の中心点をsettingから求めたもの(ズレの修正).
         shiftW = ProjectDataControl.shiftW;
@@ -88,16 +88,16 @@ public class TargetMark : MonoBehaviour
             else
             {
                 // Behind the camera the mark is parked at x = -2000 rather than hidden, so the
-                // display countdown below keeps running. tempTime is reset before the mark is
+                // display countdown below keeps running. remainingTime is reset before the mark is
                 // switched off, so the next activation gets the full offTime.
                 thisTransform.localPosition = new Vector3(-2000, 0, 0);
             }
 
             // 一時的な時間が0未満になったら.
-            if ((tempTime -= Time.deltaTime) < 0)
+            if ((remainingTime -= Time.deltaTime) < 0)
             {
                 // 表示時間を設定.
-                tempTime = offTime;
+                remainingTime = offTime;
 
                 // マークを非表示に.
                 gameObject.SetActive(false);
@@ -107,7 +107,7 @@ public class TargetMark : MonoBehaviour
         else
         {
             // 表示時間を設定.
-            tempTime = offTime;
+            remainingTime = offTime;
 
             // マークを非表示に.
             gameObject.SetActive(false);
