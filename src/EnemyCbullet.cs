@@ -31,7 +31,7 @@ public class EnemyCbullet : MonoBehaviour {
 
       Destroy(gameObject);
     } else {
-      // Re-arms the timed destroy every frame it stays in the air.
+      // Queues another timed destroy every frame it stays in the air; the first one still applies.
       Destroy (gameObject, destroyTime);
     }
   }

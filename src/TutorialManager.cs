@@ -98,9 +98,9 @@ public class TutorialManager : MonoBehaviour
 		effectEnemyD.SetActive(false);
 	}
 
-	void VehicleHidePosition(bool _b)
+	void VehicleHidePosition(bool hide)
 	{
-		if(_b)
+		if(hide)
 		{
 			// Hidden by lifting the group 10 units above its first position instead of
 			// deactivating it.
@@ -112,9 +112,9 @@ public class TutorialManager : MonoBehaviour
 		}
 	}
 
-	void EnemyHidePosition(bool _b)
+	void EnemyHidePosition(bool hide)
 	{
-		if(_b)
+		if(hide)
 		{
 			// Writes both the transform and the slide target, so any pending Update lerp stops
 			// fighting the new position.

@@ -8,14 +8,14 @@ public class UVflow : MonoBehaviour
     public float flowU;
     public float flowV;
     public float flowSpeed = 1;
-    float tempU;
-    float tempV;
+    float offsetU;
+    float offsetV;
 
     void Update()
     {
-        tempU += flowU * Time.deltaTime;
-        tempV += flowV * Time.deltaTime;
+        offsetU += flowU * Time.deltaTime;
+        offsetV += flowV * Time.deltaTime;
 
-        renderer.material.SetTextureOffset("_MainTex", new Vector2(tempU * flowSpeed, tempV * flowSpeed));
+        renderer.material.SetTextureOffset("_MainTex", new Vector2(offsetU * flowSpeed, offsetV * flowSpeed));
     }
 }

@@ -68,9 +68,9 @@ public class UgradeManager : MonoBehaviour {
 	public float displayTime = 1.5f;
 	public float aniFinishTime = 1.5f;
 	
-	private float tempPoint1;
-	private float tempPoint2;
-	private float tempPoint3;
+	private float armorPointX;
+	private float speedPointX;
+	private float boosterPointX;
 	
 	/// <summary>
 	/// GetData must run first, since the temp values and the money label are copied from what it
@@ -97,9 +97,9 @@ public class UgradeManager : MonoBehaviour {
 		popupConfirm.SetActive(false);
 		updateValue();
 		// Markers sit at gauge value * 468 in local x, so a gauge of 0.5 puts its marker at 234.
-		tempPoint1 = gageArmor.value * 468;
-		tempPoint2 = gageSpeed.value * 468;
-		tempPoint3 = gageBooster.value * 468;
+		armorPointX = gageArmor.value * 468;
+		speedPointX = gageSpeed.value * 468;
+		boosterPointX = gageBooster.value * 468;
 		gagePointArmor.transform.localPosition = new Vector3(gageArmor.value * 468, 0, 0);
 		gagePointSpeed.transform.localPosition = new Vector3(gageSpeed.value * 468, 0, 0);
 		gagePointBooster.transform.localPosition = new Vector3(gageBooster.value * 468, 0, 0);
@@ -107,11 +107,11 @@ public class UgradeManager : MonoBehaviour {
 	}
 	
 	void Update() {
-		// Markers ease toward tempPoint at a rate of 2 per second and show only confirmed levels,
-		// because tempPoint changes only on load and on a confirmed player upgrade.
-		gagePointArmor.transform.localPosition = new Vector3(Mathf.Lerp(gagePointArmor.transform.localPosition.x, tempPoint1, Time.deltaTime * 2), 0, 0);
-		gagePointSpeed.transform.localPosition = new Vector3(Mathf.Lerp(gagePointSpeed.transform.localPosition.x, tempPoint2, Time.deltaTime * 2), 0, 0);
-		gagePointBooster.transform.localPosition = new Vector3(Mathf.Lerp(gagePointBooster.transform.localPosition.x, tempPoint3, Time.deltaTime * 2), 0, 0);
+		// Markers ease toward their point fields at a rate of 2 per second and show only confirmed
+		// levels, because those change only on load and on a confirmed player upgrade.
+		gagePointArmor.transform.localPosition = new Vector3(Mathf.Lerp(gagePointArmor.transform.localPosition.x, armorPointX, Time.deltaTime * 2), 0, 0);
+		gagePointSpeed.transform.localPosition = new Vector3(Mathf.Lerp(gagePointSpeed.transform.localPosition.x, speedPointX, Time.deltaTime * 2), 0, 0);
+		gagePointBooster.transform.localPosition = new Vector3(Mathf.Lerp(gagePointBooster.transform.localPosition.x, boosterPointX, Time.deltaTime * 2), 0, 0);
 	}
 
 	private void GetData() {
@@ -382,9 +382,9 @@ public class UgradeManager : MonoBehaviour {
 			costSum = 0;
 			labelCost.text = "$ -" + costSum.ToString("n0");
 			// Moving the marker targets lets Update slide the markers to the new level.
-			tempPoint1 = gageArmor.value * 468;
-			tempPoint2 = gageSpeed.value * 468;
-			tempPoint3 = gageBooster.value * 468;
+			armorPointX = gageArmor.value * 468;
+			speedPointX = gageSpeed.value * 468;
+			boosterPointX = gageBooster.value * 468;
 			break;
 		case "gunPower":
 			effectUpgradeWeapon.SetActive(true);
@@ -422,8 +422,8 @@ public class UgradeManager : MonoBehaviour {
 	}
 	
 	public void PopupAniOpen() {
-		// quitPopupToggle is false while closed and true once fully open. Requests made
-		// mid-animation are ignored.
+		// quitPopupToggle is false while closed and true once fully open. Mid-animation
+		// only the opposite request is ignored.
 		if(!quitPopupToggle) {
 			popupConfirm.SetActive(true);
 			popupConfirm.transform.FindChild("Popup_Animation").animation.Play("Popup_open");

@@ -85,9 +85,9 @@ public class WeaponLandmine : MonoBehaviour
         else
         {
             this.pivotGlow.transform.position = this.mineObject.transform.position;
-            Vector3 vector = this.camaraTransform.transform.position - this.pivotGlow.transform.position;
+            Vector3 toCamera = this.camaraTransform.transform.position - this.pivotGlow.transform.position;
             // Keeps the glow facing the main camera so it reads as a billboard.
-            this.pivotGlow.transform.rotation = Quaternion.LookRotation(vector);
+            this.pivotGlow.transform.rotation = Quaternion.LookRotation(toCamera);
         }
     }
 

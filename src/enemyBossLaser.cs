@@ -30,8 +30,8 @@ public class enemyBossLaser : MonoBehaviour
         // Needs a parent object: the whole parent is turned to face the player.
         this.laserMain = base.gameObject.transform.parent.gameObject;
         // The Y component is set to zero so the aim turns only horizontally toward the player.
-        Vector3 a = new Vector3(this.target.transform.position.x - base.transform.position.x, 0f, this.target.transform.position.z - base.transform.position.z);
-        this.laserMain.transform.rotation = Quaternion.LookRotation(a);
+        Vector3 toPlayer = new Vector3(this.target.transform.position.x - base.transform.position.x, 0f, this.target.transform.position.z - base.transform.position.z);
+        this.laserMain.transform.rotation = Quaternion.LookRotation(toPlayer);
         base.gameObject.transform.FindChild("Laser").gameObject.SetActive(false);
         // Random.Range(-3, 4) on ints gives −3 to +3, so the base damage becomes 27–33 with the
         // default 30.
@@ -46,8 +46,8 @@ public class enemyBossLaser : MonoBehaviour
             // The smoke moves forward at speed, and the beam is turned to point at it, so the beam
             // sweeps along the ground.
             this._effect.transform.Translate(Vector3.forward * this.speed * Time.deltaTime);
-            Vector3 a = this._effect.transform.position - base.gameObject.transform.position;
-            base.gameObject.transform.rotation = Quaternion.LookRotation(a);
+            Vector3 toSmoke = this._effect.transform.position - base.gameObject.transform.position;
+            base.gameObject.transform.rotation = Quaternion.LookRotation(toSmoke);
         }
     }
 
