@@ -16,7 +16,7 @@ public class InfiniteTerrain : MonoBehaviour {
 		InvokeRepeating ("CheckPositon", 3f, 3f);
 	}
 	void CheckPositon(){
-		Vector3 playerPos = new Vector3(PlayerObject.transform.position.x, PlayerObject.transform.position.y, PlayerObject.transform.position.z);
+		Vector3 playerPos = PlayerObject.transform.position;
 		GameObject aCube = null;
 		int shiftRow = 0;
 		int shiftCol = 0;
